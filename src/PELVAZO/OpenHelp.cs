@@ -1,4 +1,3 @@
-using PELVAZO.Controls;
 using System;
 using System.Windows.Forms;
 using System.IO;

@@ -5,9 +5,7 @@ using System.IO;
 
 using NPOI.SS.UserModel;
 
-using PELVAZO.Methods;
 using PELVAZO.Src.Module.SNP;
-using PELVAZO.Src.Module.QTLMAS;
 
 namespace PELVAZO
 {
@@ -285,7 +283,7 @@ namespace PELVAZO
         /// </summary>
         public override ParBase GetParClass()
         {
-            ParBase par = new SNPPar();
+            ParBase par = new BINPar();
             par.projectPath = projectPath;
 
             par.inputFileType = fileType;
