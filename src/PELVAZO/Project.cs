@@ -34,10 +34,12 @@ namespace PELVAZO
         {
             set
             {
-                // Renames the file on disk under the old name, so this must run before
-                // project_name changes.
-                this.rename_file(project_path + "\\" + project_name + "." + project_suffix, value);
+                // The name changes first, so the renamed list is written to the new project file;
+                // a refused rename leaves the old file in place and takes the old name back.
+                string path = project_path + "\\" + project_name + "." + project_suffix, oldName = project_name;
                 project_name = value;
+                this.rename_file(path, value);
+                if (File.Exists(path)) project_name = oldName;
             }
             get
             {
