@@ -175,7 +175,7 @@ namespace PELVAZO
 
         private string ProjectFile()
         {
-            return project.Project_path + "\\" + project.Project_name + "." + Properties.Settings.Default.Project_suffixProject;
+            return Path.Combine(project.Project_path, project.Project_name + "." + Properties.Settings.Default.Project_suffixProject);
         }
 
         private void RefreshTitle(bool changed)
