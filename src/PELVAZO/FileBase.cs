@@ -374,12 +374,12 @@ namespace PELVAZO
             using (var fileStream = new FileStream(path, FileMode.Open, FileAccess.Read))
             {
                 // ".xlsx" is tested first because ".xls" is also a substring of ".xlsx". The match
-                // is case-sensitive, and any other extension returns null.
-                if (path.IndexOf(".xlsx") > 0)
+                // ignores case, and any other extension returns null.
+                if (path.IndexOf(".xlsx", StringComparison.OrdinalIgnoreCase) > 0)
                 {
                     workbook = new XSSFWorkbook(fileStream);
                 }
-                else if (path.IndexOf(".xls") > 0)
+                else if (path.IndexOf(".xls", StringComparison.OrdinalIgnoreCase) > 0)
                 {
                     workbook = new HSSFWorkbook(fileStream);
                 }

@@ -161,7 +161,7 @@ namespace PELVAZO
                 {
                     System.IO.FileInfo di = new System.IO.FileInfo(filePath);
                     System.IO.FileInfo dir = new System.IO.FileInfo(path);
-                    if (di != dir)
+                    if (!string.Equals(di.FullName, dir.FullName, StringComparison.OrdinalIgnoreCase))
                     {
                         System.IO.File.Copy(filePath, path, true);
                     }
