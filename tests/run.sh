@@ -7,7 +7,7 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //'
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 result=$(mktemp)
 status=0
-MONO_IOMAP=all xvfb-run -a mono "$runner" tests/PELVAZO.Tests/bin/Debug/net48/PELVAZO.Tests.dll -xml "$result" || status=$?
+MONO_IOMAP=all xvfb-run -a mono "$runner" tests/PELVAZO.Tests/bin/Debug/net48/PELVAZO.Tests.dll -noshadow -xml "$result" || status=$?
 python3 - "$result" <<'PY'
 import sys, xml.etree.ElementTree as ET
 a = ET.parse(sys.argv[1]).getroot().find('assembly')

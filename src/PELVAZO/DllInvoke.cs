@@ -28,7 +28,8 @@ namespace PELVAZO
 
         public DllInvoke(string path)
         {
-            hLib = isUnix ? dlopen(path, 2) : LoadLibrary(path);
+            // The program builds its paths with backslashes, which dlopen takes as part of a name.
+            hLib = isUnix ? dlopen(path.Replace('\\', '/'), 2) : LoadLibrary(path);
             if (hLib == IntPtr.Zero)
                 throw new DllNotFoundException("Can not load " + path + (isUnix ? ": " + Marshal.PtrToStringAnsi(dlerror()) : ""));
         }

@@ -88,6 +88,14 @@ static int fault(const Text *t, int code, int line, const char *fmt, ...)
     return code;
 }
 
+/* The file name of path, without its folders. */
+static const char *base_name(const char *path)
+{
+    const char *p = strrchr(path, '/'), *q = strrchr(path, '\\');
+    if (!p || (q && q > p)) p = q;
+    return p ? p + 1 : path;
+}
+
 static void free_text(Text *t)
 {
     free(t->buf);
@@ -266,7 +274,7 @@ EXPORT void SNPFindNumMarkers(int Software, int InputFileL, const char *InputFil
     int v[5];
     *ErrorCode = read_text(InputFileName, &t);
     if (!*ErrorCode) {
-        k_log(t.type, "Reading %s", InputFileName);
+        k_log(t.type, "Reading %s", base_name(InputFileName));
         *ErrorCode = read_head5(&t, v);
     }
     if (!*ErrorCode) {
@@ -326,7 +334,7 @@ EXPORT void PLMFindNumMarkers(int PLMFileLen, const char *PLMFileName, int *NumM
     int v[5];
     *ErrorCode = read_text(PLMFileName, &t);
     if (!*ErrorCode) {
-        k_log(t.type, "Reading %s", PLMFileName);
+        k_log(t.type, "Reading %s", base_name(PLMFileName));
         *ErrorCode = read_head5(&t, v);
     }
     if (!*ErrorCode) {
@@ -443,7 +451,7 @@ EXPORT void CheckErrorPLQ(int InputFileLength, const char *InputFileName, int *E
 
     e = read_text(InputFileName, &t);
     if (!e) {
-        k_log(t.type, "Reading %s", InputFileName);
+        k_log(t.type, "Reading %s", base_name(InputFileName));
         e = read_head(&t, 7, v, min);
     }
     C = v[4];
