@@ -1291,6 +1291,7 @@ namespace PELVAZO
                 int mid = this.linkageMap.chromosomes[movegroup].MarkerId[moveID];
                 this.linkageMap.chromosomes[movegroup].MarkerId.RemoveAt(moveID);
                 this.linkageMap.chromosomes[movegroup].MarkerId.Insert(moveID - 1, mid);
+                this.linkageMap.chromosomes[movegroup].MarkerNames.Reverse(moveID - 1, 2);
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
@@ -1311,6 +1312,7 @@ namespace PELVAZO
                 int mid = this.linkageMap.chromosomes[movegroup].MarkerId[moveID];
                 this.linkageMap.chromosomes[movegroup].MarkerId.RemoveAt(moveID);
                 this.linkageMap.chromosomes[movegroup].MarkerId.Insert(moveID + 1, mid);
+                this.linkageMap.chromosomes[movegroup].MarkerNames.Reverse(moveID, 2);
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
@@ -1364,6 +1366,7 @@ namespace PELVAZO
             int movegroup = this.treeView1.Nodes.IndexOf(this.treeView1.SelectedNode.Parent);
             int mid = this.linkageMap.chromosomes[movegroup].MarkerId[moveID];
             this.linkageMap.chromosomes[movegroup].MarkerId.RemoveAt(moveID);
+            this.linkageMap.chromosomes[movegroup].MarkerNames.RemoveAt(moveID);
             this.linkageMap.unlinkedMarkers.Add(mid);
             this.treeView1.Nodes[movegroup].Nodes.RemoveAt(moveID);
 
@@ -1383,6 +1386,7 @@ namespace PELVAZO
             int movegroup = this.treeView1.Nodes.IndexOf(this.treeView1.SelectedNode.Parent);
             int mid = this.linkageMap.chromosomes[movegroup].MarkerId[moveID];
             this.linkageMap.chromosomes[movegroup].MarkerId.RemoveAt(moveID);
+            this.linkageMap.chromosomes[movegroup].MarkerNames.RemoveAt(moveID);
             this.linkageMap.delMarkers.Add(mid);
             this.treeView1.Nodes[movegroup].Nodes.RemoveAt(moveID);
 
