@@ -1133,19 +1133,16 @@ namespace PELVAZO {
                             r["RightMarker"] = s[5];
                             r["LOD"] = s[6];
                             // In interval output the effects start at s[8] because of the
-                            // flanking-marker columns, so the first four end at s[11]. The
-                            // optional block below also starts at s[11], which means s[11] is
-                            // written into both Add4 and Add5, and for types 3 and 4 only fields
-                            // up to s[14] are read.
+                            // flanking-marker columns, so the first four end at s[11].
                             r["Add1"] = s[8];
                             r["Add2"] = s[9];
                             r["Add3"] = s[10];
                             r["Add4"] = s[11];
                             if (this.mappingPopulationType == 3 || this.mappingPopulationType == 4) {
-                                r["Add5"] = s[11];
-                                r["Add6"] = s[12];
-                                r["Add7"] = s[13];
-                                r["Add8"] = s[14];
+                                r["Add5"] = s[12];
+                                r["Add6"] = s[13];
+                                r["Add7"] = s[14];
+                                r["Add8"] = s[15];
                             }
 
                             this.dataR.Rows.Add(r);
@@ -1172,10 +1169,10 @@ namespace PELVAZO {
                             r["Add3"] = s[10];
                             r["Add4"] = s[11];
                             if (this.mappingPopulationType == 3 || this.mappingPopulationType == 4) {
-                                r["Add5"] = s[11];
-                                r["Add6"] = s[12];
-                                r["Add7"] = s[13];
-                                r["Add8"] = s[14];
+                                r["Add5"] = s[12];
+                                r["Add6"] = s[13];
+                                r["Add7"] = s[14];
+                                r["Add8"] = s[15];
                             }
 
                             this.dataQ.Rows.Add(r);
@@ -1202,10 +1199,10 @@ namespace PELVAZO {
                             r["Add3"] = s[10];
                             r["Add4"] = s[11];
                             if (this.mappingPopulationType == 3 || this.mappingPopulationType == 4) {
-                                r["Add5"] = s[11];
-                                r["Add6"] = s[12];
-                                r["Add7"] = s[13];
-                                r["Add8"] = s[14];
+                                r["Add5"] = s[12];
+                                r["Add6"] = s[13];
+                                r["Add7"] = s[14];
+                                r["Add8"] = s[15];
                             }
 
                             this.dataR.Rows.Add(r);
@@ -1231,10 +1228,10 @@ namespace PELVAZO {
                             r["Add3"] = s[10];
                             r["Add4"] = s[11];
                             if (this.mappingPopulationType == 3 || this.mappingPopulationType == 4) {
-                                r["Add5"] = s[11];
-                                r["Add6"] = s[12];
-                                r["Add7"] = s[13];
-                                r["Add8"] = s[14];
+                                r["Add5"] = s[12];
+                                r["Add6"] = s[13];
+                                r["Add7"] = s[14];
+                                r["Add8"] = s[15];
                             }
 
                             this.dataQ.Rows.Add(r);
