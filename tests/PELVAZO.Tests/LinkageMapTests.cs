@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace PELVAZO.Tests
+{
+    /// <summary>
+    /// The linkage-map editor as the main window drives it, on two.plm: markers A1-A2-A3-A4 and
+    /// B1-B2-B3-B4 (each next pair differs in one line of 12, the sets in every line), shuffled.
+    /// </summary>
+    [Collection("Kernel")]
+    public class LinkageMapTests : IDisposable
+    {
+        private readonly string projectDir = Path.Combine(Path.GetTempPath(), "LinkageMap" + Guid.NewGuid().ToString("N"));
+        private readonly PLMFile plmFile = new PLMFile();
+        private readonly List<int> events = new List<int>();
+        private readonly List<string> messages = new List<string>();
+        private readonly List<string> outFiles = new List<string>();
+
+        public LinkageMapTests()
+        {
+            Directory.CreateDirectory(projectDir);
+            string copy = Path.Combine(projectDir, "two.plm");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "LinkageMap", "two.plm"), copy);
+            plmFile.Initialization(1, projectDir, "plm");
+            plmFile.OpenFile(copy);
+            Assert.True(plmFile.errorNum < 100, plmFile.message);
+        }
+
+        public void Dispose()
+        {
+            plmFile.CloseFortran();
+            Directory.Delete(projectDir, true);
+        }
+
+        private PLMControlFile NewControl()
+        {
+            PLMControlFile control = new PLMControlFile();
+            control.EventOut += delegate (object sender, EventArgs e)
+            {
+                ControlFileBase c = (ControlFileBase)sender;
+                events.Add(c.outEventType);
+                if (c.outEventType == 1) messages.Add(c.outEventMessage);
+                if (c.outEventType == 3) outFiles.Add(c.evenOutFileName);
+            };
+            control.Setdata(plmFile);
+            control.SetPar(plmFile.GetParClass());
+            return control;
+        }
+
+        private static string Names(ChrData chr)
+        {
+            return string.Join(" ", chr.MarkerNames);
+        }
+
+        /// <summary>Each group is its chain in order, either way, with strictly increasing positions.</summary>
+        private static void AssertOrdered(PLMControlFile control)
+        {
+            foreach (ChrData chr in control.linkageMap.chromosomes)
+            {
+                string set = chr.MarkerNames[0].Substring(0, 1);
+                string chain = string.Join(" ", Enumerable.Range(1, 4).Select(i => set + i));
+                Assert.Contains(Names(chr), new[] { chain, string.Join(" ", Enumerable.Reverse(chain.Split(' '))) });
+                Assert.Equal(4, chr.Dis.Count);
+                for (int i = 1; i < chr.Dis.Count; i++) Assert.True(chr.Dis[i] > chr.Dis[i - 1]);
+            }
+        }
+
+        [Fact]
+        public void GroupingFindsTheTwoLinkedSets()
+        {
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            Assert.Equal(new[] { "A1 A2 A3 A4", "B1 B2 B3 B4" },
+                control.linkageMap.chromosomes.Select(c => string.Join(" ", c.MarkerNames.OrderBy(n => n))));
+            Assert.Empty(control.linkageMap.unlinkedMarkers);
+            Assert.Equal("Grouping completed!", messages.Last());
+        }
+
+        [Fact]
+        public void OrderingAndRipplingGiveIncreasingPositions()
+        {
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            control.RunningData("Order");
+            AssertOrdered(control);
+            Assert.Equal(2, control.genomeStatus);
+            control.RunningData("Ripple");
+            AssertOrdered(control);
+            Assert.Equal(3, control.genomeStatus);
+            Assert.All(control.linkageMap.chromosomes, c => Assert.Equal(3, c.Stepnum));
+        }
+
+        [Fact]
+        public void OutputBeforeOrderingIsRefused()
+        {
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            control.RunningData("Output");
+            Assert.Equal("Output file fail.Please order all groups!", messages.Last());
+            Assert.DoesNotContain(3, events);
+            Assert.False(Directory.Exists(plmFile.inputFileResultsPathAbs));
+        }
+
+        [Fact]
+        public void OutputWritesTheResultFilesAndItsPlqLoads()
+        {
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            control.RunningData("Order");
+            PLMPar par = (PLMPar)plmFile.GetParClass();
+            par.isLODmatrix = true;
+            control.SetPar(par);
+            control.RunningData("Output");
+
+            Assert.Equal(new[] { "two.sum", "two.mtp", "two.err", "twoEC.plm", "two.lod", "two.plq" }, outFiles);
+            Assert.All(outFiles, f => Assert.True(File.Exists(Path.Combine(plmFile.inputFileResultsPathAbs, f)), f));
+            Assert.False(File.Exists(Path.Combine(plmFile.folderFile, "two.sum")));
+            List<ChrData> map = plmFile.GetChromosomes();
+            Assert.Equal(control.linkageMap.chromosomes.Select(Names), map.Select(Names));
+            Assert.Equal(control.linkageMap.chromosomes[1].Dis.Last(), map[1].Dis.Last(), 3);
+
+            PLQFile plq = new PLQFile();
+            plq.Initialization(1, projectDir, "plq");
+            plq.OpenFile(Path.Combine(plmFile.inputFileResultsPathAbs, "two.plq"));
+            Assert.True(plq.errorNum < 100, plq.message);
+            Assert.Equal(map.Select(Names), plq.GetChromosomes().Select(Names));
+            Assert.Equal(0, plq.numberOfTraits);
+        }
+
+        [Fact]
+        public void GroupMarkerMoveMovesTheMarkerWhereAsked()
+        {
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            control.RunningData("Order");
+            List<ChrData> chrs = control.linkageMap.chromosomes;
+            // A1 (ID 3) to the end of group 2, then to its best place in group 1.
+            control.linkageMap.GroupMarkerMove(3, 2, 3);
+            Assert.Equal("A1", chrs[1].MarkerNames.Last());
+            Assert.Equal(3, chrs[0].MarkerId.Count);
+            Assert.True(chrs[1].Dis[4] > chrs[1].Dis[3]);
+            control.linkageMap.GroupMarkerMove(3, 1, 4);
+            AssertOrdered(control);
+        }
+
+        [Fact]
+        public void SaveStateThenANewControlRestoresTheGroups()
+        {
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            control.RunningData("Order");
+            control.SaveState();
+
+            PLMControlFile restored = NewControl();
+            Assert.Equal(2, restored.genomeStatus);
+            Assert.Equal(control.linkageMap.chromosomes.Select(Names), restored.linkageMap.chromosomes.Select(Names));
+            Assert.Equal(control.linkageMap.chromosomes[0].Dis.Last(), restored.linkageMap.chromosomes[0].Dis.Last(), 6);
+        }
+    }
+}
