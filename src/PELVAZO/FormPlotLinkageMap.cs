@@ -380,18 +380,40 @@ namespace PELVAZO
         }
 
         /// <summary>
-        /// Text rows for ascending positions ys: each as high as its own position, but at least
-        /// height below the one before, so that close texts do not overlap.
+        /// Text rows for ascending positions ys, height apart at least. Texts that would overlap
+        /// are gathered into blocks, each centred on the mean of its own positions where it can
+        /// be, but never starting above the first position.
         /// </summary>
         private float[] Spread(float[] ys, float height)
         {
-            float[] rows = new float[ys.Length];
+            // For each block: its first index, its count, and the sum over its texts of the row
+            // each would give the block's first text.
+            List<int> firsts = new List<int>();
+            List<int> counts = new List<int>();
+            List<float> sums = new List<float>();
+            Func<int, float> blockTop = b => Math.Max(ys[0], sums[b] / counts[b]);
             for (int k = 0; k < ys.Length; k++)
             {
-                rows[k] = ys[k];
-                if (k > 0)
+                firsts.Add(k);
+                counts.Add(1);
+                sums.Add(ys[k]);
+                int last = firsts.Count - 1;
+                while (last > 0 && blockTop(last - 1) + counts[last - 1] * height > blockTop(last))
                 {
-                    rows[k] = Math.Max(ys[k], rows[k - 1] + height);
+                    sums[last - 1] = sums[last - 1] + sums[last] - counts[last] * (firsts[last] - firsts[last - 1]) * height;
+                    counts[last - 1] = counts[last - 1] + counts[last];
+                    firsts.RemoveAt(last);
+                    counts.RemoveAt(last);
+                    sums.RemoveAt(last);
+                    last--;
+                }
+            }
+            float[] rows = new float[ys.Length];
+            for (int b = 0; b < firsts.Count; b++)
+            {
+                for (int k = 0; k < counts[b]; k++)
+                {
+                    rows[firsts[b] + k] = blockTop(b) + k * height;
                 }
             }
             return rows;
