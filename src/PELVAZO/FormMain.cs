@@ -13,11 +13,15 @@ namespace PELVAZO
         private Project project;
         private FileBase openFile;          // the open data file
         private string openFilePath;        // its path relative to the project folder
+        private ControlFileBase openControl; // the open file's own view, where it has one
+        private List<Form> resultViews = new List<Form>();
 
         private MenuStrip menuMain = new MenuStrip();
         private ToolStripMenuItem menuProject = new ToolStripMenuItem("&Project");
         private ToolStripMenuItem menuRecent = new ToolStripMenuItem("Recent Projects");
         private ToolStripMenuItem menuFile = new ToolStripMenuItem("&File");
+        private ToolStripMenuItem menuRun = new ToolStripMenuItem("&Run");
+        private ToolStripMenuItem menuFigure = new ToolStripMenuItem("F&igure");
         private ToolStripMenuItem menuHelp = new ToolStripMenuItem("&Help");
         private TreeView treeProject = new TreeView();
         private Panel panelView = new Panel();
@@ -50,6 +54,21 @@ namespace PELVAZO
             menuFile.DropDownItems.Add("Save &As...", null, delegate { if (openFile != null) openFile.SaveData(); });
             menuFile.DropDownItems.Add("&Parameters...", null, delegate { EditParameters(); });
 
+            menuRun.DropDownItems.Add("&Grouping", null, delegate { RunData("Group"); });
+            menuRun.DropDownItems.Add("&Ordering", null, delegate { RunData("Order"); });
+            menuRun.DropDownItems.Add("&Rippling", null, delegate { RunData("Ripple"); });
+            menuRun.DropDownItems.Add("O&utput", null, delegate { RunData("Output"); });
+
+            menuFigure.DropDownItems.Add("&Linkage Map", null, delegate { new FormPlotLinkageMap(openFile.GetChromosomes(), null).Show(); });
+            foreach (string method in new string[] { "SMA", "IMADD", "ICIMADD" })
+            {
+                string figureMethod = method;
+                menuFigure.DropDownItems.Add(figureMethod, null, delegate
+                {
+                    new FormPlotLinkageMap(openFile.GetChromosomes(), (Figures2D)openFile.GetFiguresDataClass(figureMethod)).Show();
+                });
+            }
+
             menuHelp.DropDownItems.Add("&Manual", null, delegate { OpenHelp.OpenManual(); });
             menuHelp.DropDownItems.Add("&Start Page", null, delegate { OpenHelp.OpenStartPage(); });
             menuHelp.DropDownItems.Add("How to &Cite", null, delegate { OpenHelp.OpenCite(); });
@@ -61,7 +80,7 @@ namespace PELVAZO
             }
             menuHelp.DropDownItems.Add(menuTutorial);
 
-            menuMain.Items.AddRange(new ToolStripItem[] { menuProject, menuFile, menuHelp });
+            menuMain.Items.AddRange(new ToolStripItem[] { menuProject, menuFile, menuRun, menuFigure, menuHelp });
 
             menuTree.Items.Add("&Remove", null, delegate { RemoveNode(false); });
             menuTree.Items.Add("&Delete", null, delegate { RemoveNode(true); });
@@ -150,6 +169,7 @@ namespace PELVAZO
         private void SaveProject()
         {
             if (project == null) return;
+            if (openControl != null) openControl.SaveState();
             project.project_event("save_project");
         }
 
@@ -275,7 +295,7 @@ namespace PELVAZO
             if (node == null || node.Name != "file") return;
             string path = node.Tag.ToString();
             if (IsDataFile(path)) OpenDataFile(path);
-            else ShowText(File.Exists(project.Project_path + "\\" + path) ? File.ReadAllText(project.Project_path + "\\" + path) : string.Empty);
+            else if (File.Exists(project.Project_path + "\\" + path)) ShowResult(path);
         }
 
         /// <summary>
@@ -381,7 +401,15 @@ namespace PELVAZO
             openFile = file;
             openFilePath = path;
             ShowMessage(file.message);
-            if (file is SNPFile)
+            if (file is PLMFile)
+            {
+                // The control raises EventOut without a null check, so the handler comes first.
+                openControl = new PLMControlFile();
+                openControl.EventOut += ControlEventOut;
+                openControl.Setdata(file);
+                ShowView(openControl);
+            }
+            else if (file is SNPFile)
             {
                 DataGridView grid = new DataGridView();
                 grid.ReadOnly = true;
@@ -399,6 +427,12 @@ namespace PELVAZO
 
         private void CloseDataFile()
         {
+            if (openControl != null)
+            {
+                openControl.SaveState();
+                openControl.CloseFile();
+                openControl = null;
+            }
             if (openFile != null)
             {
                 openFile.CloseFortran();
@@ -438,6 +472,43 @@ namespace PELVAZO
             {
                 File.WriteAllText(openFile.inputFilePARPathAbs, textPar.Text);
                 par.Read();
+                RefreshMenus();
+            }
+        }
+
+        private void RunData(string runType)
+        {
+            if (openControl == null) return;
+            openControl.SetPar(openFile.GetParClass());
+            openControl.RunningData(runType);
+        }
+
+        /// <summary>
+        /// What the open file's view reports: 1 a message, 2 a change, 3 a result file written,
+        /// 4 the parameters wanted, 5 a result file about to be replaced.
+        /// </summary>
+        private void ControlEventOut(object sender, EventArgs e)
+        {
+            ControlFileBase control = (ControlFileBase)sender;
+            switch (control.outEventType)
+            {
+                case 1:
+                    textMessage.AppendText(control.outEventMessage + Environment.NewLine);
+                    menuRun.Enabled = !control.outEventIsRunning;
+                    break;
+                case 2:
+                    project.Project_Change = true;
+                    break;
+                case 3:
+                    project.project_add_results(openFilePath, openFile.inputFileResultsPathAbs, control.evenOutFileName);
+                    RefreshMenus();
+                    break;
+                case 4:
+                    control.SetPar(openFile.GetParClass());
+                    break;
+                case 5:
+                    foreach (Form view in resultViews.ToArray()) view.Close();
+                    break;
             }
         }
         #endregion
@@ -446,6 +517,20 @@ namespace PELVAZO
         private void ShowMessage(string message)
         {
             textMessage.Text = message;
+        }
+
+        /// <summary>
+        /// A result or other file of the project opens in a window of its own.
+        /// </summary>
+        private void ShowResult(string path)
+        {
+            Form view = new Form() { Text = path, Size = new System.Drawing.Size(700, 500) };
+            TextBox textView = new TextBox() { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill };
+            textView.Text = File.ReadAllText(project.Project_path + "\\" + path);
+            view.Controls.Add(textView);
+            view.FormClosed += delegate { resultViews.Remove(view); };
+            resultViews.Add(view);
+            view.Show(this);
         }
 
         private void ShowText(string text)
@@ -471,6 +556,13 @@ namespace PELVAZO
             {
                 if (item.Text != "&Import") item.Enabled = openFile != null;
             }
+            menuRun.Enabled = openControl != null;
+            Figures figures = openFile == null ? new Figures() : openFile.GetFiguresClass();
+            menuFigure.Enabled = openFile != null;
+            menuFigure.DropDownItems[0].Enabled = figures.figuresLinkageMap;
+            menuFigure.DropDownItems[1].Enabled = figures.figuresSMA;
+            menuFigure.DropDownItems[2].Enabled = figures.figuresIMADD;
+            menuFigure.DropDownItems[3].Enabled = figures.figuresICIMADD;
         }
         #endregion
 

@@ -408,7 +408,8 @@ namespace PELVAZO
         //add_file
         private void add_file(string oldpath, string newpath)
         {
-            string path1 = newpath.Remove(0, project_path.Length + 1);
+            // Path.Combine joins with '/' under Mono; the list keeps backslashes.
+            string path1 = newpath.Remove(0, project_path.Length + 1).Replace('/', '\\');
             string path2 = path1.Remove(path1.LastIndexOf("\\")) + "\\";
             // When source and target are the same file, ignoring case, nothing is copied. Instead,
             // unlisted folders and files found on disk whose path contains the target folder (with
