@@ -500,7 +500,9 @@ namespace PELVAZO
                     project.Project_Change = true;
                     break;
                 case 3:
-                    project.project_add_results(openFilePath, openFile.inputFileResultsPathAbs, control.evenOutFileName);
+                    // The Results folder is named as Project names it, so the result is listed in
+                    // place rather than copied onto itself.
+                    project.project_add_results(openFilePath, project.Project_path + "\\" + openFilePath.Remove(openFilePath.LastIndexOf('\\')) + "\\" + openFile.resultFolderName, control.evenOutFileName);
                     RefreshMenus();
                     break;
                 case 4:
