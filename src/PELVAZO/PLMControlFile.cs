@@ -3432,6 +3432,9 @@ namespace PELVAZO
                                 this.treeView1.SelectedNode = this.treeView1.Nodes[targegroupID].Nodes[this.treeView1.Nodes[targegroupID].Nodes.Count - 1];
                             }
                         }
+                        // MarkerNames follow MarkerId in both groups.
+                        this.linkageMap.chromosomes[movegroupID].MarkerNames = this.linkageMap.chromosomes[movegroupID].MarkerId.ConvertAll(id => this.linkageMap.mapFile.markerNames[id - 1]);
+                        this.linkageMap.chromosomes[targegroupID].MarkerNames = this.linkageMap.chromosomes[targegroupID].MarkerId.ConvertAll(id => this.linkageMap.mapFile.markerNames[id - 1]);
                         this.treeView1.Nodes[movegroupID].Text = this.treeView1.Nodes[movegroupID].Name + "[" + this.treeView1.Nodes[movegroupID].Nodes.Count + "]";
                         this.treeView1.Nodes[targegroupID].Text = this.treeView1.Nodes[targegroupID].Name + "[" + this.treeView1.Nodes[targegroupID].Nodes.Count + "]";
                         this.treeView1.Nodes[movegroupID].Expand();

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace PELVAZO.Tests
@@ -144,6 +146,20 @@ namespace PELVAZO.Tests
             Assert.True(chrs[1].Dis[4] > chrs[1].Dis[3]);
             control.linkageMap.GroupMarkerMove(3, 1, 4);
             AssertOrdered(control);
+        }
+
+        [Theory]
+        [InlineData("upToolStripMenuItem1_Click")]
+        [InlineData("downToolStripMenuItem1_Click")]
+        public void GroupedStageMenuMovesKeepNamesWithTheirMarkers(string handler)
+        {
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            TreeView tree = (TreeView)typeof(PLMControlFile).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+            tree.SelectedNode = tree.Nodes[0].Nodes[1];
+            typeof(PLMControlFile).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+            ChrData chr = control.linkageMap.chromosomes[0];
+            Assert.Equal(chr.MarkerId.Select(id => plmFile.markerNames[id - 1]), chr.MarkerNames);
         }
 
         [Fact]
