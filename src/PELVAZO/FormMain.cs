@@ -458,15 +458,16 @@ namespace PELVAZO
             Form formPar = new Form();
             formPar.Text = "Parameters - " + openFile.fileName;
             formPar.Size = new System.Drawing.Size(760, 480);
+            formPar.StartPosition = FormStartPosition.CenterParent;
             TextBox textPar = new TextBox() { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9) };
             textPar.Text = File.ReadAllText(openFile.inputFilePARPathAbs);
+            formPar.Shown += delegate { textPar.Select(0, 0); };
             FlowLayoutPanel buttons = new FlowLayoutPanel() { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
             Button buttonCancel = new Button() { Text = "Cancel", DialogResult = DialogResult.Cancel };
             Button buttonOK = new Button() { Text = "OK", DialogResult = DialogResult.OK };
             buttons.Controls.AddRange(new Control[] { buttonCancel, buttonOK });
             formPar.Controls.Add(textPar);
             formPar.Controls.Add(buttons);
-            formPar.AcceptButton = null;
             formPar.CancelButton = buttonCancel;
             if (formPar.ShowDialog(this) == DialogResult.OK)
             {
