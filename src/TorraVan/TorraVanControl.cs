@@ -878,7 +878,7 @@ namespace TorraVan
 
             Rectangle rect = e.ClipRectangle; //repaint area
             BufferedGraphicsContext gcontext = BufferedGraphicsManager.Current;
-            BufferedGraphics bufg = gcontext.Allocate(e.Graphics, e.ClipRectangle); //repaint area
+            BufferedGraphics bufg = gcontext.Allocate(e.Graphics, this.ClientRectangle); //whole control: under Mono the buffer starts at the area's corner
             Graphics g = bufg.Graphics;
 
             g.SmoothingMode = SmoothingMode.HighQuality;
