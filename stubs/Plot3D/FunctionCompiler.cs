@@ -15,11 +15,11 @@ namespace Plot3D
 
     public static class FunctionCompiler
     {
-        static readonly string[] Names = { "x", "y", "z" };
+        static readonly string[] Names = { "x", "y" };
 
         /// <summary>
-        /// The formula is C# expressions separated by ';'; the last one is returned. The first
-        /// paramCount arguments are named x, y and z, e.g. "double r = x * x + y * y; Math.Sqrt(r)".
+        /// The formula is C# expressions separated by ';'; the last one is returned. The (at most
+        /// two) arguments are named x and y, e.g. "double r = x * x + y * y; Math.Sqrt(r)".
         /// Throws ArgumentException with the compiler's first error when the formula does not
         /// compile.
         /// </summary>

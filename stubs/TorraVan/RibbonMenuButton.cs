@@ -8,10 +8,10 @@ namespace TorraVan
 {
     public class RibbonMenuButton : Button
     {
-        public enum e_groupPos { None, Left, Center, Right, Top, Bottom }
-        public enum e_imagelocation { None, Left, Right, Top, Bottom }
-        public enum e_arrow { None, ToRight, ToDown }
-        public enum e_splitbutton { No, Yes }
+        public enum e_groupPos { None }
+        public enum e_imagelocation { Left }
+        public enum e_arrow { ToRight }
+        public enum e_splitbutton { Yes }
 
         public e_groupPos GroupPos { get; set; }
         public e_imagelocation ImageLocation { get; set; }
