@@ -1630,13 +1630,14 @@ namespace PELVAZO
             second.Attribute = source.Attribute;
             // Distances in the second part are rebased to its first marker. For example, with Dis
             // 0, 10, 15, 40, 45 and splitAt 3, the first part keeps 0, 10, 15 and the second gets
-            // 40, 45 shifted to 0, 5.
+            // 40, 45 shifted to 0, 5. With marker space type 1 Dis holds intervals, so only the
+            // first one becomes 0: intervals 0, 10, 3, 2 split at the 10 give 0 and 0, 3, 2.
             double offset = source.Dis[splitAt];
             for (int i = splitAt; i < markerCount; i++)
             {
                 second.MarkerId.Add(source.MarkerId[i]);
                 second.MarkerNames.Add(source.MarkerNames[i]);
-                second.Dis.Add(source.Dis[i] - offset);
+                second.Dis.Add(source.Dis[i] - (i > splitAt && this.linkageMap.mapFile.markerSpaceType == 1 ? 0 : offset));
             }
 
             // The source entry is replaced in place by its two halves, so later chromosome indexes

@@ -4,8 +4,9 @@
  *
  * Marker IDs in the arrays are 1-based. A flattened map lists the markers group by group
  * (group 1 first), then the unlinked ones, then the deleted ones; positions run parallel to it
- * and per-marker group codes (indexed by ID - 1) are 1.. for a group, 0 for unlinked and negative
- * for deleted. Data types ("ByWhat"): 1 = LOD (higher is closer), 2 = REC, 3 = DIS.
+ * (intervals from the previous marker when the .plm's marker space type is 1) and per-marker
+ * group codes (indexed by ID - 1) are 1.. for a group, 0 for unlinked and negative for deleted.
+ * Data types ("ByWhat"): 1 = LOD (higher is closer), 2 = REC, 3 = DIS.
  */
 #include <stdio.h>
 #include <stdlib.h>
@@ -72,12 +73,16 @@ static double k_path(int s, const double *c, const int *p)
     return sum;
 }
 
-/* Writes cumulative distances from adjacent r into pos, the first marker at 0. */
+/*
+ * Writes distances from adjacent r into pos in the loaded .plm's marker space type: intervals
+ * from the previous marker for type 1, cumulative positions otherwise; the first marker at 0.
+ */
 static void k_positions(int s, const int *ids, float *pos)
 {
     double at = 0;
     for (int i = 0; i < s; i++) {
-        if (i > 0) at += k_pair(ids[i - 1] - 1, ids[i] - 1).dis;
+        double step = i > 0 ? k_pair(ids[i - 1] - 1, ids[i] - 1).dis : 0;
+        at = k_spaceType == 1 ? step : at + step;
         pos[i] = (float)at;
     }
 }
@@ -495,7 +500,10 @@ EXPORT void MAPGroupMove(int GroupID, int MoveOption, int NumGroups, int NumMark
     free(bk);
 }
 
-/* Reverses the order of one group; each position p becomes L − p, L the largest position. */
+/*
+ * Reverses the order of one group. Each position p becomes L − p, L the largest position; for
+ * marker space type 1 the first marker keeps its 0 and the intervals after it run backwards.
+ */
 EXPORT void MAPGroupReverse(int MarkersPerGroup, int *OrderPerGroup, float *PositionPerGroup)
 {
     int s = MarkersPerGroup;
@@ -503,9 +511,13 @@ EXPORT void MAPGroupReverse(int MarkersPerGroup, int *OrderPerGroup, float *Posi
     for (int i = 0; i < s; i++) if (PositionPerGroup[i] > len) len = PositionPerGroup[i];
     for (int a = 0, b = s - 1; a <= b; a++, b--) {
         int t = OrderPerGroup[a]; OrderPerGroup[a] = OrderPerGroup[b]; OrderPerGroup[b] = t;
+        if (k_spaceType == 1) continue;
         float pa = PositionPerGroup[a], pb = PositionPerGroup[b];
         PositionPerGroup[a] = len - pb;
         PositionPerGroup[b] = len - pa;
+    }
+    for (int a = 1, b = s - 1; k_spaceType == 1 && a < b; a++, b--) {
+        float t = PositionPerGroup[a]; PositionPerGroup[a] = PositionPerGroup[b]; PositionPerGroup[b] = t;
     }
 }
 
@@ -568,10 +580,14 @@ EXPORT void PLMOutput(int PLMFileLen, const char *PLMFileName, int NumMarkers, i
     if (dot && (!slash || dot > slash)) *dot = 0;
     snprintf(dir, sizeof dir, "%.*s", slash ? (int)(slash - base + 1) : 0, base);
 
-    /* Chromosome number, name and interval / LOD with the previous marker per mapped slot. */
+    /*
+     * Chromosome number, name, interval / LOD with the previous marker and position per mapped
+     * slot; Position holds intervals for marker space type 1 and positions otherwise.
+     */
     int chroms = 0, *chrom = calloc(NumMapped + 1, sizeof *chrom), *chromSize = calloc(NumGroups + 1, sizeof *chromSize);
     char (*names)[CHROM_NAME_LEN + 1] = calloc(NumGroups + 1, sizeof *names);
     double *interval = calloc(NumMapped + 1, sizeof *interval), *lod = calloc(NumMapped + 1, sizeof *lod);
+    double *position = calloc(NumMapped + 1, sizeof *position);
     for (int g = 0, off = 0; g < NumGroups; off += GroupSize[g], g++) {
         if (GroupSize[g] == 0) continue;
         char *name = names[chroms];
@@ -581,7 +597,8 @@ EXPORT void PLMOutput(int PLMFileLen, const char *PLMFileName, int NumMarkers, i
         chromSize[chroms++] = GroupSize[g];
         for (int i = off; i < off + GroupSize[g]; i++) {
             chrom[i] = chroms;
-            if (i > off) { interval[i] = Position[i] - Position[i - 1]; lod[i] = k_pair(Order[i - 1] - 1, Order[i] - 1).lod; }
+            position[i] = k_spaceType == 1 ? (i > off ? position[i - 1] + Position[i] : 0) : Position[i];
+            if (i > off) { interval[i] = position[i] - position[i - 1]; lod[i] = k_pair(Order[i - 1] - 1, Order[i] - 1).lod; }
         }
     }
 
@@ -589,7 +606,7 @@ EXPORT void PLMOutput(int PLMFileLen, const char *PLMFileName, int NumMarkers, i
     if (f) {
         fprintf(f, "%-10s %-19s %-35s %12s %12s %12s\n", "Chromosome", "ChromosomeName", "Marker", "Interval", "Position", "LOD");
         for (int i = 0; i < NumMapped; i++)
-            fprintf(f, "%-10d %-19s %-35s %12.4f %12.4f %12.4f\n", chrom[i], names[chrom[i] - 1], k_names[Order[i] - 1], interval[i], Position[i], lod[i]);
+            fprintf(f, "%-10d %-19s %-35s %12.4f %12.4f %12.4f\n", chrom[i], names[chrom[i] - 1], k_names[Order[i] - 1], interval[i], position[i], lod[i]);
         fclose(f);
     }
     if ((f = k_create(base, ".mtp"))) {
@@ -637,7 +654,7 @@ EXPORT void PLMOutput(int PLMFileLen, const char *PLMFileName, int NumMarkers, i
         for (int c = 0; c < chroms; c++) fprintf(f, "%-20s %d\n", names[c], chromSize[c]);
         fprintf(f, "! Markers: name, chromosome, position\n");
         for (int i = 0; i < NumMapped; i++)
-            fprintf(f, "%-20s %-10d %.4f\n", k_names[Order[i] - 1], chrom[i], k_spaceType == 1 ? interval[i] : Position[i]);
+            fprintf(f, "%-20s %-10d %.4f\n", k_names[Order[i] - 1], chrom[i], k_spaceType == 1 ? interval[i] : position[i]);
         fprintf(f, "! Marker types (founder codes)\n");
         for (int i = 0; i < NumMapped; i++) k_put_genotype(f, Order[i]);
         fclose(f);
@@ -646,5 +663,6 @@ EXPORT void PLMOutput(int PLMFileLen, const char *PLMFileName, int NumMarkers, i
     free(chromSize);
     free(names);
     free(interval);
+    free(position);
     free(lod);
 }

@@ -16,7 +16,7 @@ namespace PELVAZO.Tests
     public class LinkageMapTests : IDisposable
     {
         private readonly string projectDir = Path.Combine(Path.GetTempPath(), "LinkageMap" + Guid.NewGuid().ToString("N"));
-        private readonly PLMFile plmFile = new PLMFile();
+        private PLMFile plmFile;
         private readonly List<int> events = new List<int>();
         private readonly List<string> messages = new List<string>();
         private readonly List<string> outFiles = new List<string>();
@@ -26,8 +26,14 @@ namespace PELVAZO.Tests
             Directory.CreateDirectory(projectDir);
             string copy = Path.Combine(projectDir, "two.plm");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "LinkageMap", "two.plm"), copy);
+            Open(copy);
+        }
+
+        private void Open(string path)
+        {
+            plmFile = new PLMFile();
             plmFile.Initialization(1, projectDir, "plm");
-            plmFile.OpenFile(copy);
+            plmFile.OpenFile(path);
             Assert.True(plmFile.errorNum < 100, plmFile.message);
         }
 
@@ -133,6 +139,52 @@ namespace PELVAZO.Tests
         }
 
         [Fact]
+        public void SpaceTypeOneDistancesAreIntervalsThatGiveTheSumPositions()
+        {
+            string one = Path.Combine(projectDir, "one.plm");
+            File.WriteAllText(one, File.ReadAllText(Path.Combine(projectDir, "two.plm")).Replace("2     Marker space type", "1     Marker space type"));
+            plmFile.CloseFortran();
+            Open(one);
+            Assert.Equal(1, plmFile.markerSpaceType);
+            PLMControlFile control = NewControl();
+            control.RunningData("Group");
+            control.RunningData("Order");
+            control.RunningData("Output");
+            List<ChrData> chrs = control.linkageMap.chromosomes;
+            ILookup<string, double> sum = File.ReadAllLines(Path.Combine(plmFile.inputFileResultsPathAbs, "one.sum")).Skip(1)
+                .Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                .ToLookup(items => items[0], items => Convert.ToDouble(items[4]));
+            for (int i = 0; i < chrs.Count; i++)
+            {
+                // As the editor's Linkage Map item does before it plots a group.
+                chrs[i].SpaceType = plmFile.markerSpaceType;
+                Assert.Equal(sum[(i + 1).ToString()], chrs[i].GetMarkerPos(), new DoubleComparer());
+            }
+            List<double> before = chrs[0].GetMarkerPos();
+            Click(control, "invertMarkersToolStripMenuItem1_Click", tree => tree.Nodes[0]);
+            List<double> after = chrs[0].GetMarkerPos();
+            Assert.Equal(before.Select(p => before.Last() - p).Reverse(), after, new DoubleComparer());
+            // Split to Two cuts before the largest interval, the first of equal ones here.
+            Click(control, "toolStripMenuItem1_Click", tree => tree.Nodes[0]);
+            chrs[1].SpaceType = plmFile.markerSpaceType;
+            Assert.Equal(after.Skip(1).Select(p => p - after[1]), chrs[1].GetMarkerPos(), new DoubleComparer());
+        }
+
+        /// <summary>Selects a node of the editor's tree and runs a menu item's handler on it.</summary>
+        private static void Click(PLMControlFile control, string handler, Func<TreeView, TreeNode> node)
+        {
+            TreeView tree = (TreeView)typeof(PLMControlFile).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+            tree.SelectedNode = node(tree);
+            typeof(PLMControlFile).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+        }
+
+        private class DoubleComparer : IEqualityComparer<double>
+        {
+            public bool Equals(double x, double y) { return Math.Abs(x - y) < 1e-3; }
+            public int GetHashCode(double x) { return 0; }
+        }
+
+        [Fact]
         public void GroupMarkerMoveMovesTheMarkerWhereAsked()
         {
             PLMControlFile control = NewControl();
@@ -155,9 +207,7 @@ namespace PELVAZO.Tests
         {
             PLMControlFile control = NewControl();
             control.RunningData("Group");
-            TreeView tree = (TreeView)typeof(PLMControlFile).GetField("treeView1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
-            tree.SelectedNode = tree.Nodes[0].Nodes[1];
-            typeof(PLMControlFile).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+            Click(control, handler, tree => tree.Nodes[0].Nodes[1]);
             ChrData chr = control.linkageMap.chromosomes[0];
             Assert.Equal(chr.MarkerId.Select(id => plmFile.markerNames[id - 1]), chr.MarkerNames);
         }
