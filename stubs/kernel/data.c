@@ -323,25 +323,10 @@ EXPORT void CheckErrorSNP(int Software, int InputFileLen, const char *InputFileN
     free_text(&t);
 }
 
-/*
- * PLMFindNumMarkers: reads the header of the .plm PLMFileName and returns its number of markers n
- * in *NumMarkers. ErrorCode: 0, or 100 and above for an unreadable file, a missing or wrong header
- * value, or an unknown population type (1 to 4 are known).
- */
+/* PLMFindNumMarkers: the same for the header of the .plm PLMFileName. */
 EXPORT void PLMFindNumMarkers(int PLMFileLen, const char *PLMFileName, int *NumMarkers, int *ErrorCode)
 {
-    Text t;
-    int v[5];
-    *ErrorCode = read_text(PLMFileName, &t);
-    if (!*ErrorCode) {
-        k_log(t.type, "Reading %s", base_name(PLMFileName));
-        *ErrorCode = read_head5(&t, v);
-    }
-    if (!*ErrorCode) {
-        *NumMarkers = v[3];
-        k_log(t.type, "Population type %d, mapping function %d, marker space type %d, %d markers, population size %d.", v[0], v[1], v[2], v[3], v[4]);
-    }
-    free_text(&t);
+    SNPFindNumMarkers(0, PLMFileLen, PLMFileName, NumMarkers, ErrorCode);
 }
 
 /*
