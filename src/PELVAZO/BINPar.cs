@@ -31,10 +31,9 @@ namespace PELVAZO
                 for (int i = 0; i < datalist.Length; i++)
                 {
                     string[] X = datalist[i].Split(splitchar, StringSplitOptions.RemoveEmptyEntries);
-                    // Lines starting with "!" and empty lines are skipped, so only data lines
-                    // advance pCount. A line of only spaces is not empty here, so X[0] would
-                    // throw.
-                    if (datalist[i].IndexOf("!") != 0 && datalist[i] != string.Empty)
+                    // Lines starting with "!" and empty or blank lines are skipped, so only data
+                    // lines advance pCount.
+                    if (datalist[i].IndexOf("!") != 0 && datalist[i].Trim() != string.Empty)
                     {
                         // Values are matched by order, not by name: the first data line is
                         // missingRate, the fifth deleteMethod, and any later lines are ignored.

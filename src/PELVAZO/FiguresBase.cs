@@ -284,10 +284,8 @@ namespace PELVAZO
                         }
                         int num = EPIRRow.Length;
                         // Columns 0 and 1 are chromosome and position, so the values start at
-                        // column 2. Having more values than there are data rows throws an
-                        // exception that is not caught, because this loop is outside the try
-                        // blocks.
-                        for (int i = 0; i < num - 2; i++)
+                        // column 2. Values past the grid's lineData columns are left out.
+                        for (int i = 0; i < num - 2 && i < lineData; i++)
                         {
                             double d = 0.0d;
                             try

@@ -290,9 +290,10 @@ namespace PELVAZO
         public void GetPath(string path)
         {
             // This takes a file name or folder path and uses only its last component. The same
-            // name derives both the dataset folder and the file inside it.
-            fileName = Path.GetFileName(path);
+            // name derives the dataset folder, the file inside it and, with the type's extension,
+            // fileName.
             string tempfilename = Path.GetFileNameWithoutExtension(path);//文件名称
+            fileName = tempfilename + "." + fileType;
             //文件名称
             filePath = projectPath + @"\" + fileType.ToUpper() + @"\" + tempfilename + @"\" + tempfilename + "." + fileType;
             folderType = projectPath + @"\" + fileType.ToUpper();
@@ -435,9 +436,17 @@ namespace PELVAZO
                     // Rows whose first cell is missing or empty are dropped.
                     if (cell0 != null && cell0.ToString() != string.Empty)
                     {
-                        // row.Cells lists only the cells that exist. A blank cell in the middle
-                        // adds no separator, so later values move one column left in the text.
-                        sb.AppendLine(string.Join(" ", row.Cells));
+                        // row.Cells lists only the cells that exist, so the columns up to the last
+                        // filled one are written by index, an empty cell among them as "-", which
+                        // the readers take as missing; later values keep their columns.
+                        List<string> values = new List<string>();
+                        for (int j = 0; j < row.LastCellNum; j++)
+                        {
+                            ICell cell = row.GetCell(j);
+                            values.Add(cell == null ? string.Empty : cell.ToString());
+                        }
+                        int filled = values.FindLastIndex(v => v != string.Empty) + 1;
+                        sb.AppendLine(string.Join(" ", values.Take(filled).Select(v => v == string.Empty ? "-" : v)));
                     }
                 }
             }
@@ -940,12 +949,13 @@ namespace PELVAZO
                     chrData.SpaceType = markerSpaceType;
                     int markerID = 0;
                     // The scan covers only the first markerLines lines after the header, so marker
-                    // lines are expected to sit together right after it.
+                    // lines are expected to sit together right after it. A counted line whose first
+                    // token is not an integer belongs to no chromosome and is passed over.
                     for (int line = startLine; line < startLine + markerLines; line++)
                     {
                         string[] items = lines[line].Split(splitChars, StringSplitOptions.RemoveEmptyEntries);
-                        int chrID = Convert.ToInt32(items[0]);
-                        if (chrID != chr)
+                        int chrID;
+                        if (!int.TryParse(items[0], out chrID) || chrID != chr)
                         {
                             continue;
                         }

@@ -2436,7 +2436,7 @@ namespace PELVAZO
         {
             try
             {
-                // Any failure while writing anchors is ignored, and the flag stays set.
+                // A failure while writing anchors is shown, and the flag stays set.
                 if (this.isChangeAnchor)
                 {
                     if (File.Exists(linkageMap.mapFile.targetFileAnchorPathAbs))
@@ -2457,8 +2457,9 @@ namespace PELVAZO
                     sw.Dispose();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show("Anchors not saved: " + ex.Message, this.appName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 

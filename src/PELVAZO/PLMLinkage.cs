@@ -461,8 +461,8 @@ namespace PELVAZO
             for (int i = 0; i < chromosomes.Count; i++)
             {
                 int temmarkernum = chromosomes[i].MarkerId.Count;
-                // Each name is padded to the fixed length the native writer expects per group.
-                out_groName.Add(chromosomes[i].ChrName.PadRight(mapFile.dataChromosomeNameLen).ToCharArray());
+                // Each name is padded or cut to the fixed length the native writer expects per group.
+                out_groName.Add(chromosomes[i].ChrName.PadRight(mapFile.dataChromosomeNameLen).Substring(0, mapFile.dataChromosomeNameLen).ToCharArray());
                 out_marnum[i] = temmarkernum;
                 outnum += temmarkernum;
 

@@ -68,10 +68,10 @@ namespace PELVAZO
             for (int i = 0; i < sp.Length; i++)
             {
                 string[] sL = sp[i].Split(charArrPARSep, StringSplitOptions.RemoveEmptyEntries);
-                // Only lines that are non-empty and do not start with "!" count as data. They are
+                // Only lines that are not blank and do not start with "!" count as data. They are
                 // matched to fields purely by position in line, so one extra or missing data line
                 // shifts every later field.
-                if (sp[i].IndexOf("!") != 0 && sp[i] != (string.Empty))
+                if (sp[i].IndexOf("!") != 0 && sp[i].Trim() != (string.Empty))
                 {
                     // Lines 0 to 2 each start with a 0/1 flag for one grouping method. The last
                     // flagged line wins, and if none is flagged, groupingMethod keeps its earlier

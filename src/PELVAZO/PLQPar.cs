@@ -40,7 +40,7 @@ namespace PELVAZO
             char[] charArrPARSep = new char[] { ' ', '\t', '\r', '\n' };
             for (int i = 0; i < sp.Length; i++)
             {
-                if (sp[i].IndexOf("!") != 0 && sp[i] != (string.Empty))
+                if (sp[i].IndexOf("!") != 0 && sp[i].Trim() != (string.Empty))
                 {
                     string[] sL = sp[i].Split(charArrPARSep, StringSplitOptions.RemoveEmptyEntries);
                     switch (line)

@@ -66,6 +66,12 @@ namespace PELVAZO.Tests
             Assert.Equal(new[] { 0f, 50f, 25f }, f.missingRate);
             Assert.Equal(4, f.populationSize);
             Assert.Contains("No error found", f.message);
+
+            // The dataset folder names the same file as the file itself.
+            string file = f.inputFilePath;
+            f.GetPath(f.folderFile);
+            Assert.Equal("good.snp", f.fileName);
+            Assert.Equal(file, f.inputFilePath);
         }
 
         [Fact]
@@ -126,6 +132,17 @@ namespace PELVAZO.Tests
             FileBase f = Import(type, DataPath("good." + type));
             IWorkbook book = new XSSFWorkbook();
             f.WriteExcel(ref book);
+            // Missing values left as empty cells, as users often do.
+            for (int s = 0; s < book.NumberOfSheets; s++)
+            {
+                foreach (IRow row in book.GetSheetAt(s))
+                {
+                    foreach (ICell cell in row.Cells.Where(c => c.ToString() == "-").ToList())
+                    {
+                        row.RemoveCell(cell);
+                    }
+                }
+            }
             // An upper-case extension, as Windows users often have.
             string xlsx = Path.Combine(project, "ROUND.XLSX");
             using (FileStream stream = new FileStream(xlsx, FileMode.Create, FileAccess.Write))
@@ -143,17 +160,27 @@ namespace PELVAZO.Tests
         public void ParametersSaveThenReadGiveTheSameValues()
         {
             string par = Path.Combine(project, "X.par");
+            // A hand-edited line of blanks before the values is no data line.
+            Action blank = () => File.WriteAllText(par, " \t\n" + File.ReadAllText(par));
             PLMPar plm = new PLMPar { inputFilePARPathAbs = par, groupingMethod = 2, groupNumber = 7, valueOfThresholdREC = 0.25, orderingMethod = 3, anchorOrderDataType = 1, windowSize = 8, isLODmatrix = true, isInputFiles = false };
             plm.Save();
+            blank();
             PLMPar plmRead = new PLMPar { inputFilePARPathAbs = par };
             plmRead.Read();
 
             PLQPar plq = new PLQPar(4, 6) { inputFilePARPathAbs = par, SMAIndicator = false, IMADDIndicator = true, IMADDStep = 0.5, ICIMADDThreshold = 3.25 };
             plq.Save();
+            blank();
             PLQPar plqRead = new PLQPar(4, 6) { inputFilePARPathAbs = par };
             plqRead.Read();
 
-            foreach (object[] pair in new[] { new object[] { plm, plmRead }, new object[] { plq, plqRead } })
+            BINPar bin = new BINPar { inputFilePARPathAbs = par, missingRate = 20, pValues = 0.01, anchorInfo = 1, missingMarkers = 2, deleteMethod = 1 };
+            bin.Save();
+            blank();
+            BINPar binRead = new BINPar { inputFilePARPathAbs = par };
+            binRead.Read();
+
+            foreach (object[] pair in new[] { new object[] { plm, plmRead }, new object[] { plq, plqRead }, new object[] { bin, binRead } })
             {
                 foreach (FieldInfo field in pair[0].GetType().GetFields())
                 {

@@ -121,6 +121,8 @@ namespace PELVAZO.Tests
             PLMPar par = (PLMPar)plmFile.GetParClass();
             par.isLODmatrix = true;
             control.SetPar(par);
+            // Longer than the 19 characters a name has in the kernel's call.
+            control.linkageMap.chromosomes.Last().ChrName = "LinkageGroupOfTheBMarkers";
             control.RunningData("Output");
 
             Assert.Equal(new[] { "two.sum", "two.mtp", "two.err", "twoEC.plm", "two.lod", "two.plq" }, outFiles);
@@ -129,6 +131,10 @@ namespace PELVAZO.Tests
             List<ChrData> map = plmFile.GetChromosomes();
             Assert.Equal(control.linkageMap.chromosomes.Select(Names), map.Select(Names));
             Assert.Equal(control.linkageMap.chromosomes[1].Dis.Last(), map[1].Dis.Last(), 3);
+            Assert.Equal("LinkageGroupOfTheBM", map[1].ChrName);
+            // A closing line that is no marker line leaves the map as it is.
+            File.AppendAllText(Path.Combine(plmFile.inputFileResultsPathAbs, "two.sum"), "Total of the map: 2 chromosomes 8 markers\n");
+            Assert.Equal(map.Select(Names), plmFile.GetChromosomes().Select(Names));
 
             PLQFile plq = new PLQFile();
             plq.Initialization(1, projectDir, "plq");
