@@ -321,17 +321,23 @@ namespace PELVAZO
             // Sections are written in the order header, general info, genotype, anchor, each
             // preceded by its head line, so the text reader sees the layout it expects.
             StreamWriter sw = new StreamWriter(filePath, false, Encoding.Default);
-            sw.WriteLine(PLM.Input_head);
+            try
+            {
+                sw.WriteLine(PLM.Input_head);
 
-            WriteGeneralInfoSheet(ref sw, gen_sheet);
-            sw.WriteLine();
-            sw.WriteLine(PLM.Input_headMarkerType);
-            WriteSheet(ref sw, gen2_sheet);
-            sw.WriteLine();
-            sw.WriteLine(PLM.Input_headAnchor);
-            WriteSheet(ref sw, cr_sheet);
-            sw.Close();
-            sw.Dispose();
+                WriteGeneralInfoSheet(ref sw, gen_sheet);
+                sw.WriteLine();
+                sw.WriteLine(PLM.Input_headMarkerType);
+                WriteSheet(ref sw, gen2_sheet);
+                sw.WriteLine();
+                sw.WriteLine(PLM.Input_headAnchor);
+                WriteSheet(ref sw, cr_sheet);
+            }
+            finally
+            {
+                sw.Close();
+                sw.Dispose();
+            }
         }
 
         //转换数据结构

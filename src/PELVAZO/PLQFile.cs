@@ -296,22 +296,28 @@ namespace PELVAZO
             // This overwrites filePath using the system default ANSI encoding. The sections follow
             // the order GetData expects: info, chromosomes, markers, genotype, phenotype.
             StreamWriter sw = new StreamWriter(filePath, false, System.Text.Encoding.Default);
-            sw.WriteLine(PLQ.Input_head);
-            WriteGeneralInfoSheet(ref sw, generalInfoSheet);
-            sw.WriteLine();
-            sw.WriteLine(PLQ.Input_headLinkageMap);
-            sw.WriteLine(PLQ.Input_headLinkageMap1);
-            WriteSheet(ref sw, frequenceSheet);
-            sw.WriteLine(PLQ.Input_headLinkageMap2);
-            WriteSheet(ref sw, linkageMapSheet);
-            sw.WriteLine();
-            sw.WriteLine(PLQ.Input_headGenotype);
-            WriteSheet(ref sw, genotypeSheet);
-            sw.WriteLine();
-            sw.WriteLine(PLQ.Input_headPhenotypic);
-            WriteSheet(ref sw, phenotypeSheet);
-            sw.Close();
-            sw.Dispose();
+            try
+            {
+                sw.WriteLine(PLQ.Input_head);
+                WriteGeneralInfoSheet(ref sw, generalInfoSheet);
+                sw.WriteLine();
+                sw.WriteLine(PLQ.Input_headLinkageMap);
+                sw.WriteLine(PLQ.Input_headLinkageMap1);
+                WriteSheet(ref sw, frequenceSheet);
+                sw.WriteLine(PLQ.Input_headLinkageMap2);
+                WriteSheet(ref sw, linkageMapSheet);
+                sw.WriteLine();
+                sw.WriteLine(PLQ.Input_headGenotype);
+                WriteSheet(ref sw, genotypeSheet);
+                sw.WriteLine();
+                sw.WriteLine(PLQ.Input_headPhenotypic);
+                WriteSheet(ref sw, phenotypeSheet);
+            }
+            finally
+            {
+                sw.Close();
+                sw.Dispose();
+            }
         }
         #endregion
 

@@ -367,10 +367,11 @@ namespace PELVAZO
             if (File.Exists(spath))
             {
                 // Appends, after a blank line, in the system's default ANSI code page.
-                StreamWriter sw = new StreamWriter(tpath, true, Encoding.Default);
-                sw.WriteLine();
-                sw.Write(File.ReadAllText(spath));
-                sw.Close();
+                using (StreamWriter sw = new StreamWriter(tpath, true, Encoding.Default))
+                {
+                    sw.WriteLine();
+                    sw.Write(File.ReadAllText(spath));
+                }
             }
         }
         #endregion
@@ -436,7 +437,7 @@ namespace PELVAZO
             }
             else
             {
-                // A failed copy is ignored, and the entry is still added below.
+                // A failed copy adds no entry.
                 try
                 {
                     if (!Directory.Exists(Path.GetDirectoryName(newpath)))
@@ -446,7 +447,7 @@ namespace PELVAZO
                     File.Copy(oldpath, newpath, true);
                 }
                 catch
-                { }
+                { return; }
             }
             this.add_path_file(path1);
         }
@@ -458,11 +459,14 @@ namespace PELVAZO
             {
                 try
                 {
-                    // A failed delete is ignored, and the entries are removed anyway.
+                    // A failed delete is shown, and the entries stay with the folder.
                     Directory.Delete(path, true);
                 }
-                catch
-                { }
+                catch (Exception excep)
+                {
+                    MessageBox.Show(excep.Message);
+                    return;
+                }
 
                 string path1 = path.Remove(0, project_path.Length + 1);
                 del_path_folder(path1);
@@ -604,48 +608,29 @@ namespace PELVAZO
         //del_path_folder
         private void del_path_folder(string path)
         {
-            // Removes the folder's entry and every later folder entry containing its path as a
-            // substring, as one range from the exact match to the last such entry. This relies on
-            // add_path_folder placing children right after their parent. Files under the folder
-            // are handled the same way, as a block ending at the last file containing the path.
+            // Removes the folder's entry and every folder and file entry below it, that is,
+            // starting with its path and a backslash, wherever the entry stands in the lists.
             if (project_folder_paths.Contains(path))
             {
-                int z = 0, x = 0;
                 for (int i = 0; i < project_folder_paths.Count; i++)
                 {
-                    if (project_folder_paths[i].ToString() == path)
+                    if (project_folder_paths[i].ToString() == path || project_folder_paths[i].ToString().StartsWith(path + "\\"))
                     {
-                        z = i;
-                    }
-                    if (project_folder_paths[i].ToString().IndexOf(path) > -1)
-                    {
-                        x = i;
-                    }
-                }
-                if (x >= z)
-                {
-                    project_folder_paths.RemoveRange(z, (x - z + 1));
-                }
-                int y = 0;//PATH QTY
-
-                int i1 = 0;
-                for (int i = 0; i < project_file_paths.Count; i++)
-                {
-                    if (project_file_paths[i].ToString().IndexOf(path) > -1)
-                    {
-                        y++;
-                        i1 = i;
+                        project_folder_paths.RemoveAt(i--);
                     }
                 }
                 // Each file is announced for closing, by file name and extension, before its entry
-                // leaves the list. When no file matches, this loop runs no times.
-                for (int i = (i1 - y + 1); i <= i1; i++)
+                // leaves the list.
+                for (int i = 0; i < project_file_paths.Count; i++)
                 {
                     string path1 = project_file_paths[i].ToString();
-                    ProjectColseFileEventArgs project_close_file = new ProjectColseFileEventArgs(Path.GetFileName(path1), path1.Remove(0, path1.LastIndexOf(".") + 1));
-                    even_project_close_file_EventArgs(this, project_close_file);
+                    if (path1.StartsWith(path + "\\"))
+                    {
+                        ProjectColseFileEventArgs project_close_file = new ProjectColseFileEventArgs(Path.GetFileName(path1), path1.Remove(0, path1.LastIndexOf(".") + 1));
+                        even_project_close_file_EventArgs(this, project_close_file);
+                        project_file_paths.RemoveAt(i--);
+                    }
                 }
-                project_file_paths.RemoveRange((i1 - y + 1), y);
                 this.File_Write_Project(project_path + "\\" + project_name + "." + project_suffix);
                 this.Project_Change = true;
                 ProjectEventArgs e = new ProjectEventArgs(path);

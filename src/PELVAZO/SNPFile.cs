@@ -170,7 +170,6 @@ namespace PELVAZO
                 else
                 {
                     IWorkbook workbook;
-                    FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write);
                     if (fileEx == "xlsx")
                     {
                         workbook = new NPOI.XSSF.UserModel.XSSFWorkbook();
@@ -184,6 +183,7 @@ namespace PELVAZO
                         return;
                     }
                     WriteExcel(ref workbook);
+                    FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write);
                     workbook.Write(stream);
                     stream.Close();
                     workbook.Close();
@@ -254,23 +254,27 @@ namespace PELVAZO
 
             // The output overwrites filePath, not sourcePath, using the system default encoding.
             StreamWriter writeFile = new StreamWriter(filePath, false, System.Text.Encoding.Default);
+            try
+            {
+                writeFile.WriteLine(SNP.Input_head);
 
-            writeFile.WriteLine(SNP.Input_head);
+                WriteGeneralInfoSheet(ref writeFile, sheet0);
 
-            WriteGeneralInfoSheet(ref writeFile, sheet0);
+                writeFile.WriteLine(SNP.Input_headMarkerTypesOfParents);
+                WriteSheet(ref writeFile, sheet1);
 
-            writeFile.WriteLine(SNP.Input_headMarkerTypesOfParents);
-            WriteSheet(ref writeFile, sheet1);
-
-            writeFile.WriteLine(SNP.Input_headMarkerTypesOfProgenies);
-            WriteSheet(ref writeFile, sheet2);
+                writeFile.WriteLine(SNP.Input_headMarkerTypesOfProgenies);
+                WriteSheet(ref writeFile, sheet2);
 
 
-            writeFile.WriteLine(SNP.Input_headAnchor);
-            WriteSheet(ref writeFile, sheet3);
-
-            writeFile.Close();
-            writeFile.Dispose();
+                writeFile.WriteLine(SNP.Input_headAnchor);
+                WriteSheet(ref writeFile, sheet3);
+            }
+            finally
+            {
+                writeFile.Close();
+                writeFile.Dispose();
+            }
         }
         public override List<ChrData> GetChromosomes()
         {
@@ -483,7 +487,7 @@ namespace PELVAZO
             data.Columns[6].Name = "Deleted";
             data.Columns[6].Width = 80;
 
-            data.Columns[3].ValueType = Type.GetType("Double");
+            data.Columns[3].ValueType = Type.GetType("System.Double");
 
 
             for (int i = 0; i < numberOfMarkers; i++)

@@ -66,9 +66,9 @@ namespace PELVAZO
             Files = new ArrayList();
         }
         /// <summary>
-        /// Fills full paths first, then builds paths relative to dir by removing dir plus one
-        /// separator. This assumes dir has no trailing backslash. For example, dir "C:\a" and file
-        /// "C:\a\b.txt" give "b.txt".
+        /// Fills full paths first, then builds paths relative to dir by removing dir's full path
+        /// plus one separator. For example, dir "C:\a" and file "C:\a\b.txt" give "b.txt".
+        /// A trailing separator on dir, as on a drive root, is not counted twice.
         /// </summary>
         public void Searching()
         {
@@ -105,7 +105,7 @@ namespace PELVAZO
                 FindFile(dir);
             }
             {
-                int dirLen = dir.Length;
+                int dirLen = new System.IO.DirectoryInfo(dir).FullName.TrimEnd(System.IO.Path.DirectorySeparatorChar).Length;
                 for (int i = 0; i < SearchedDirectories.Count; i++)
                 {
                     Directories.Add(SearchedDirectories[i].ToString().Remove(0, dirLen + 1));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace PELVAZO.Tests
@@ -32,13 +33,13 @@ namespace PELVAZO.Tests
             return project;
         }
 
-        private string AddInput(Project project)
+        private string AddInput(Project project, string name = "case1")
         {
             string source = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".snp");
             File.WriteAllText(source, "data");
-            project.project_add_input_file(source, "case1.snp", "snp");
+            project.project_add_input_file(source, name + ".snp", "snp");
             File.Delete(source);
-            return "SNP\\case1\\case1.snp";
+            return "SNP\\" + name + "\\" + name + ".snp";
         }
 
         [Fact]
@@ -71,10 +72,16 @@ namespace PELVAZO.Tests
         {
             Project project = NewProject();
             string path = AddInput(project);
+            // Siblings whose names start alike, and a parameters file listed after them.
+            string[] siblings = { AddInput(project, "case10"), AddInput(project, "case2") };
+            project.project_add_parameters_file(path, "snp");
 
             project.project_remove_input_file(path);
             Assert.DoesNotContain(path, project.Project_file_paths.ToArray());
             Assert.DoesNotContain("SNP\\case1", project.Project_folder_paths.ToArray());
+            Assert.DoesNotContain(project.Project_file_paths.ToArray(), p => p.ToString().StartsWith("SNP\\case1\\"));
+            Assert.Equal(new object[] { "SNP", "SNP\\case10", "SNP\\case2" }, project.Project_folder_paths.ToArray());
+            Assert.Equal(new object[] { "demo.gpl" }.Concat(siblings), project.Project_file_paths.ToArray());
             Assert.True(File.Exists(Path.Combine(folder, "SNP", "case1", "case1.snp")));
 
             path = AddInput(project);
@@ -94,6 +101,18 @@ namespace PELVAZO.Tests
             Project opened = Create(folder, "renamed");
             opened.project_event("open_project");
             Assert.Contains("renamed.gpl", opened.Project_file_paths.ToArray());
+        }
+
+        [Fact]
+        public void SearchGivesPathsRelativeToAFolderWrittenWithATrailingSeparator()
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "sub"));
+            File.WriteAllText(Path.Combine(folder, "sub", "a.txt"), "data");
+            SearchFolder search = new SearchFolder(folder + Path.DirectorySeparatorChar, true);
+            search.Searching();
+
+            Assert.Equal(new object[] { "sub" }, search.Directories1.ToArray());
+            Assert.Equal(new object[] { Path.Combine("sub", "a.txt") }, search.Files1.ToArray());
         }
 
         [Fact]
