@@ -146,8 +146,9 @@ namespace TorraVan
 
             GraphicsPath gPath = new GraphicsPath();
             gPath.ClearMarkers();
-            float st = m_StartAngle + m_SAngle;
-            float et = m_StartAngle + m_EAngle;
+            // The stored angles already hold m_StartAngle, as the hit test reads them.
+            float st = m_SAngle;
+            float et = m_EAngle;
             gPath.AddArc(x1, y1, w1, h1, st, et - st);
             // Reversing the outer arc makes it run from et back to st. The inner arc then
             // continues from st to et, and CloseFigure joins the ends into one band with no
@@ -204,6 +205,7 @@ namespace TorraVan
                 Rectangle textRect = new Rectangle(tx, ty, (int)textW, (int)textH);
                 m_FontBase.Drow(g, textRect, Convert.ToDouble(m_Text).ToString("F" + m_TextLength.ToString()), m_ScaleSize, 0);
             }
+            gPath.Dispose();
         }
 
         public override bool Near(int x, int y)
@@ -244,9 +246,9 @@ namespace TorraVan
                     {
                         A = 360 - A;
                     }
-                    // A is compared with m_SAngle and m_EAngle as stored, with no wrap-around past
-                    // 360.
-                    if (A >= m_SAngle && A <= m_EAngle)
+                    // A is compared with the range between m_SAngle and m_EAngle as stored, which
+                    // runs backwards counterclockwise, with no wrap-around past 360.
+                    if (A >= Math.Min(m_SAngle, m_EAngle) && A <= Math.Max(m_SAngle, m_EAngle))
                     {
                         return true;
                     }
@@ -286,8 +288,8 @@ namespace TorraVan
 
                 GraphicsPath gPath = new GraphicsPath();
                 gPath.ClearMarkers();
-                float st = m_StartAngle + m_SAngle;
-                float et = m_StartAngle + m_EAngle;
+                float st = m_SAngle;
+                float et = m_EAngle;
                 // The outline sits one pixel outside the outer arc and inside the inner arc, so it
                 // stays clear of the band's filled edge.
                 gPath.AddArc(x1 - 1, y1 - 1, w1 + 1, h1 + 1, st, et - st);
@@ -321,21 +323,24 @@ namespace TorraVan
                 rtmei.Inflate(m_HalfGrab, m_HalfGrab);
 
                 FillSelectedPoint fsp = new FillSelectedPoint();
-                g.FillEllipse(fsp.MakeBrush(rtms), rtms);
+                using (Brush b = fsp.MakeBrush(rtms)) g.FillEllipse(b, rtms);
                 g.DrawEllipse(pen, rtms);
-                g.FillEllipse(fsp.MakeBrush(rtme), rtme);
+                using (Brush b = fsp.MakeBrush(rtme)) g.FillEllipse(b, rtme);
                 g.DrawEllipse(pen, rtme);
 
-                g.FillEllipse(fsp.MakeBrush(rtmsi), rtmsi);
+                using (Brush b = fsp.MakeBrush(rtmsi)) g.FillEllipse(b, rtmsi);
                 g.DrawEllipse(pen, rtmsi);
-                g.FillEllipse(fsp.MakeBrush(rtmei), rtmei);
+                using (Brush b = fsp.MakeBrush(rtmei)) g.FillEllipse(b, rtmei);
                 g.DrawEllipse(pen, rtmei);
+                gPath.Dispose();
+                gp.Dispose();
+                gr.Dispose();
             }
         }
 
         /// <summary>
-        /// Resizing drops the selection. m_ScaleSize becomes the ratio of canvas widths across this
-        /// call, so 200 to 300 gives 1.5. Each call replaces the value rather than multiplying it.
+        /// Resizing drops the selection. m_ScaleSize is multiplied by the ratio of canvas widths
+        /// across this call, so 200 to 300 gives 1.5 and a further 300 to 600 gives 3.
         /// </summary>
         public override void ResizeControl(int w, int h)
         {
@@ -346,7 +351,7 @@ namespace TorraVan
             float wc1 = m_EndPointCanvs.X - m_StartPointCanvs.X;
             // A zero width on either side would give infinity or 0, so the previous scale is kept.
             if (wc != 0 && wc1 != 0)
-                m_ScaleSize = wc1 / wc;
+                m_ScaleSize *= wc1 / wc;
         }
 
         /// <summary>

@@ -24,8 +24,8 @@ namespace TorraVan
         #endregion
 
         #region args
-        // ArcObj adds m_StartAngle when it is built and again when it draws, and its hit test
-        // compares the stored angles with 0 to 360 clockwise, so the ring runs clockwise from 0.
+        // ArcObj adds m_StartAngle when it is built, and its hit test compares the stored angles
+        // with 0 to 360 clockwise, so the ring runs clockwise from 0.
         protected bool m_IsCW;
         protected float m_StartAngle;
 

@@ -171,7 +171,8 @@ namespace TorraVan
             format.Alignment = m_stringAlignment;
             // AddString takes the em height in drawing units rather than points, so the size
             // follows the Graphics page unit and need not match a Font from GetFont.
-            gPath.AddString(text, new FontFamily(m_family), (int)m_FontStyle, scaleSize * m_size, rect, format);
+            FontFamily family = new FontFamily(m_family);
+            gPath.AddString(text, family, (int)m_FontStyle, scaleSize * m_size, rect, format);
 
             Matrix m = new Matrix();
             Point center = new Point((rect.X + rect.Right) / 2, (rect.Y + rect.Bottom) / 2);
@@ -205,6 +206,8 @@ namespace TorraVan
             m.Dispose();
             gPath.ClearMarkers();
             gPath.Dispose();
+            format.Dispose();
+            family.Dispose();
         }
 
         /// <summary>
@@ -219,7 +222,8 @@ namespace TorraVan
             format.Alignment = m_stringAlignment;
             // This overload passes the Gettype value as the style instead of casting m_FontStyle.
             int type = Gettype();
-            gPath.AddString(text, new FontFamily(m_family), type, scaleSize * m_size, pt, format);
+            FontFamily family = new FontFamily(m_family);
+            gPath.AddString(text, family, type, scaleSize * m_size, pt, format);
 
             Matrix m = new Matrix();
             m.RotateAt(angle, pt);
@@ -252,26 +256,28 @@ namespace TorraVan
             m.Dispose();
             gPath.ClearMarkers();
             gPath.Dispose();
+            format.Dispose();
+            family.Dispose();
         }
 
         /// <summary>
-        /// Maps a single FontStyle flag to a style number. Combined flags such as Bold | Italic
-        /// reach the last branch and return 3.
+        /// Maps a single FontStyle flag to the style number AddString takes, its FontStyle value.
+        /// Combined flags such as Bold | Italic reach the last branch and keep their value.
         /// </summary>
         int Gettype()
         {
             if (this.m_FontStyle == FontStyle.Bold)
-                return 0;
-            else if (this.m_FontStyle == FontStyle.Italic)
                 return 1;
-            else if (this.m_FontStyle == FontStyle.Regular)
+            else if (this.m_FontStyle == FontStyle.Italic)
                 return 2;
+            else if (this.m_FontStyle == FontStyle.Regular)
+                return 0;
             else if (this.m_FontStyle == FontStyle.Strikeout)
-                return 3;
+                return 8;
             else if (this.m_FontStyle == FontStyle.Underline)
                 return 4;
             else
-                return 3;
+                return (int)this.m_FontStyle;
         }
         #endregion |function|
     }

@@ -279,9 +279,9 @@ namespace TorraVan
                 using (Pen p = BorderSelected.GetPen())
                 {
                     FillSelectedPoint fill = new FillSelectedPoint();
-                    g.FillEllipse(fill.MakeBrush(start), start);
+                    using (Brush b = fill.MakeBrush(start)) g.FillEllipse(b, start);
                     g.DrawEllipse(p, start);
-                    g.FillEllipse(fill.MakeBrush(end), end);
+                    using (Brush b = fill.MakeBrush(end)) g.FillEllipse(b, end);
                     g.DrawEllipse(p, end);
                 }             
             }
@@ -302,11 +302,11 @@ namespace TorraVan
             InitData();
             float temLen2 = m_EndPointCanvs.X - m_StartPointCanvs.X;
 
-            // The text scale follows the change in canvas width. If either width is zero, the
-            // previous scale is kept to avoid dividing by zero.
+            // The text scale follows the change in canvas width, step after step. If either width
+            // is zero, the previous scale is kept to avoid dividing by zero.
             if (temLen1 != 0 && temLen2 != 0)
             {
-                m_ScaleSize = temLen2 / temLen1;
+                m_ScaleSize *= temLen2 / temLen1;
             }   
         }
 

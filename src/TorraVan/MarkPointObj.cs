@@ -141,8 +141,8 @@ namespace TorraVan
         }
 
         /// <summary>
-        /// Like ArcObj, resizing drops the selection and scales the text by the change of the
-        /// canvas width across this call.
+        /// Like ArcObj, resizing drops the selection and scales the text further by the change of
+        /// the canvas width across this call.
         /// </summary>
         public override void ResizeControl(int w, int h)
         {
@@ -151,7 +151,7 @@ namespace TorraVan
             Resize(w, h);
             float wc1 = m_EndPointCanvs.X - m_StartPointCanvs.X;
             if (wc != 0 && wc1 != 0)
-                m_ScaleSize = wc1 / wc;
+                m_ScaleSize *= wc1 / wc;
             InitData();
         }
 

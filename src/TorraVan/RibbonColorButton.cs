@@ -93,7 +93,9 @@ namespace TorraVan
         /// </summary>
         private void RibbonColorButton_ForeColorChanged(object sender, EventArgs e)
         {
+            Image old = Image;
             Image = GetImage();
+            if (old != null) old.Dispose();
             Invalidate();
         }
 
@@ -133,6 +135,10 @@ namespace TorraVan
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                m_ColorSelector.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -115,11 +115,12 @@ namespace TorraVan
             float oldWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
             Resize(w, h);
             float newWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
-            // The ratio is only updated when both widths are nonzero, so a collapsed canvas keeps
-            // the previous scale and avoids dividing by zero. For example, 400 to 600 gives 1.5.
+            // The scale is only multiplied by the ratio when both widths are nonzero, so a collapsed
+            // canvas keeps the previous scale and avoids dividing by zero. For example, 400 to 600
+            // gives 1.5 times the previous scale.
             if (oldWidth != 0 && newWidth != 0)
             {
-                m_ScaleSize = newWidth / oldWidth;
+                m_ScaleSize *= newWidth / oldWidth;
             }
         }
         #endregion

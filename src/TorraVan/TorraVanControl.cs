@@ -69,6 +69,7 @@ namespace TorraVan
         private List<System.Drawing.Color> m_TraitColors;
 
         private DrawList m_drawList;
+        private PrintDocument m_PrintDocument;
 
         public bool IsShowPointValue
         {
@@ -198,6 +199,7 @@ namespace TorraVan
             m_LODValue = (float)m_FiguresRing.threshold;
             m_TraitNum = m_FiguresRing.traitNum;
 
+            m_Trait = new List<bool>();
             for (int i = 0; i < m_FiguresRing.traitNum; i++)
             {
                 m_Trait.Add(true);
@@ -625,9 +627,11 @@ namespace TorraVan
                 System.IO.Stream str = svdImage.OpenFile();
                 if (str != null)
                 {
-                    Image img = this.GetImage();
-                    img.Save(str, imageFormat);
-                    str.Close();
+                    using (str)
+                    using (Image img = this.GetImage())
+                    {
+                        img.Save(str, imageFormat);
+                    }
                 }
             }
         }
@@ -660,6 +664,7 @@ namespace TorraVan
                 }
 
                 TorraVanControl.ClipboardMetafileHelper.SaveEnhMetafileToFile(mf, fileName);
+                mf.Dispose();
                 g.ReleaseHdc(hdc);
                 g.Dispose();
             }
@@ -745,6 +750,8 @@ namespace TorraVan
                     StringBuilder sb = new StringBuilder(fileName);
 
                     IntPtr mH = CopyEnhMetaFile(hEmf, sb);
+                    rc = !mH.Equals(IntPtr.Zero);
+                    if (rc) DeleteEnhMetaFile(mH);
 
                     DeleteEnhMetaFile(hEmf);
                 }
@@ -766,6 +773,8 @@ namespace TorraVan
                         StringBuilder sb = new StringBuilder(svdImage.FileName);
 
                         IntPtr mH = CopyEnhMetaFile(hEmf, sb);
+                        rc = !mH.Equals(IntPtr.Zero);
+                        if (rc) DeleteEnhMetaFile(mH);
                     }
 
                     DeleteEnhMetaFile(hEmf);
@@ -832,10 +841,14 @@ namespace TorraVan
         /// </summary>
         private PrintDocument GetPrintImage()
         {
-            PrintDocument pd = new PrintDocument();
-            pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPage);
-
-            return pd;
+            // One document is kept, so that Page Setup's settings reach the later print.
+            if (m_PrintDocument == null)
+            {
+                PrintDocument pd = new PrintDocument();
+                pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPage);
+                m_PrintDocument = pd;
+            }
+            return m_PrintDocument;
         }
 
         private void pd_PrintPage(object sender, PrintPageEventArgs e)
@@ -863,6 +876,7 @@ namespace TorraVan
 
             Rectangle dis = new Rectangle(x, y, width, height);
             e.Graphics.DrawImage(image, dis, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+            image.Dispose();
         }
 
         protected override void OnLoad(EventArgs e)

@@ -77,6 +77,59 @@ namespace PELVAZO.Tests
         }
 
         [Fact]
+        public void RingResizedInStepsDrawsAsRingResizedAtOnce()
+        {
+            FiguresRing figures = (FiguresRing)Read(new FiguresRing(), "ICIMEPIQ");
+            Func<int[], Bitmap> draw = widths =>
+            {
+                using (Form form = new Form())
+                {
+                    TorraVanControl ring = new TorraVanControl();
+                    ring.Size = new Size(300, 300);
+                    form.ClientSize = new Size(700, 700);
+                    form.Controls.Add(ring);
+                    form.Show();
+                    ring.GetObjsData(figures);
+                    ring.Draw();
+                    foreach (int width in widths)
+                    {
+                        ring.Size = new Size(width, width);
+                    }
+                    Bitmap bitmap = new Bitmap(600, 600);
+                    ring.DrawToBitmap(bitmap, new Rectangle(0, 0, 600, 600));
+                    return bitmap;
+                }
+            };
+            using (Bitmap steps = draw(new[] { 400, 500, 600 }))
+            using (Bitmap once = draw(new[] { 600 }))
+            {
+                int differing = 0;
+                for (int x = 0; x < 600; x++)
+                    for (int y = 0; y < 600; y++)
+                        if (steps.GetPixel(x, y).ToArgb() != once.GetPixel(x, y).ToArgb())
+                            differing++;
+                Assert.Equal(0, differing);
+            }
+        }
+
+        [Fact]
+        public void TextAtAPointTakesItsFontStyle()
+        {
+            Func<FontStyle, int> ink = style =>
+            {
+                FontBase font = new FontBase { FontStyle = style };
+                using (Bitmap bitmap = new Bitmap(300, 100))
+                using (Graphics g = Graphics.FromImage(bitmap))
+                {
+                    g.Clear(Color.White);
+                    font.Drow(g, new Point(150, 50), "WIMWIM", 2, 0);
+                    return CountPixels(bitmap, c => c.R < 128);
+                }
+            };
+            Assert.True(ink(FontStyle.Bold) > ink(FontStyle.Regular) * 1.2, ink(FontStyle.Bold) + " " + ink(FontStyle.Regular));
+        }
+
+        [Fact]
         public void SurfaceRendersTheSampleGrid()
         {
             Figures3D figures = (Figures3D)Read(new Figures3D(), "ICIMEPI");
