@@ -36,9 +36,8 @@ namespace QTLPlot
 
         public string GetParPath(string name)
         {
-            // The path is built from the executable's own file path, not its folder, with "//" as
-            // the separator, so "//QTLPlot//" ends up after the .exe name.
-            return Application.ExecutablePath + "//QTLPlot//" + name + ".config";
+            // The settings lie in the QTLPlot folder beside the executable.
+            return Application.StartupPath + "\\QTLPlot\\" + name + ".config";
         }
 
 

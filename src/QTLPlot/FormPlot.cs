@@ -92,6 +92,7 @@ namespace QTLPlot
             // 12.
             if (formName == PlotFormType.ChromosomeName.ToString())
             {
+                font.Dispose();
                 font = new Font("Arial", 14F, FontStyle.Bold, GraphicsUnit.Pixel);
             }
             // The background gets a white fill and an orange dash-dot-dot outline in place of the
@@ -257,21 +258,24 @@ namespace QTLPlot
         public Pen GetBorderPen(Rectangle rectangle)
         {
             // This pen is kept only when lineType matches none of the branches below. Each branch
-            // replaces it with a brush-based pen without disposing it.
+            // disposes it and replaces it with a brush-based pen.
             Pen pen = GetBorderPen();
             if (lineType == LineType.Solid)
             {
                 RectangleBrushes.Solid solid = new RectangleBrushes.Solid(SetColor(cL, lineAlpha));
+                pen.Dispose();
                 pen = new Pen(solid.Get(rectangle), lineWidth);
             }
             else if (lineType == LineType.Horizontal)
             {
                 RectangleBrushes.Horizontal horizontal = new RectangleBrushes.Horizontal(SetColor(cL1, lineAlpha), SetColor(cL2, lineAlpha));
+                pen.Dispose();
                 pen = new Pen(horizontal.Get(rectangle), lineWidth);
             }
             else if (lineType == LineType.Vertical)
             {
                 RectangleBrushes.Vertical vertical = new RectangleBrushes.Vertical(SetColor(cL1, lineAlpha), SetColor(cL2, lineAlpha));
+                pen.Dispose();
                 pen = new Pen(vertical.Get(rectangle), lineWidth);
             }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 namespace QTLPlot {
     public class LinkagePlotPar : BasePlotPar
     {
@@ -89,8 +90,9 @@ namespace QTLPlot {
             this.formPlots.Add(new FormPlot(PlotFormType.QTLNameLine.ToString(), FormType.Line));
             this.formPlots.Add(new FormPlot(PlotFormType.QTLName.ToString(), FormType.String));
             this.formPlots.Add(new FormPlot(PlotFormType.Background.ToString(), FormType.Fill));
-            // Saving runs on every reset, including the one done by the constructor.
-            this.WriteData();
+            // A reset saves the defaults only where no settings are saved yet, so the constructor's
+            // reset keeps a user's saved settings.
+            if (!File.Exists(plotParPath)) this.WriteData();
         }
 
         public override void ReadData()
