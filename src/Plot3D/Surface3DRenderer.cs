@@ -92,17 +92,17 @@ namespace Plot3D
         private List<string> cNames = new List<string>();
         public List<string> CNames
         {
-            set { cNames.Clear(); cNames = value; }
+            set { cNames = value; }
         }
         private List<double> cPos = new List<double>();
         public List<double> CPos
         {
-            set { cPos.Clear(); cPos = value; }
+            set { cPos = value; }
         }
         private List<double> cPos0 = new List<double>();
         public List<double> CPos0
         {
-            set { cPos0.Clear(); cPos0 = value; }
+            set { cPos0 = value; }
         }
         private double zHigh = 1;
         public double ZHigh
@@ -335,12 +335,12 @@ namespace Plot3D
                 colorOffset = (zMax - zMin) / (solidBrushes.Length-1);
             }
             Pen pen = new Pen(penColor);
+            Pen axisGridPen = new Pen(ColorTranslator.FromHtml("#7d7d7d"));
+            axisGridPen.DashStyle = DashStyle.DashDotDot;
+
+            SolidBrush solidBrush = new SolidBrush(Color.Black);
             try
             {
-                Pen axisGridPen = new Pen(ColorTranslator.FromHtml("#7d7d7d"));
-                axisGridPen.DashStyle = DashStyle.DashDotDot;
-
-                SolidBrush solidBrush = new SolidBrush(Color.Black);
 
                 double xR = length;
                 double yR = length;
@@ -514,15 +514,16 @@ namespace Plot3D
                 // integer arithmetic. E.g. width 1200 and 10 characters start at 600 - 20 * 10 / 2
                 // = 500.
                 graphics.DrawString(title, new Font("Times New Roman", 20, FontStyle.Bold), solidBrush, Convert.ToSingle(screenWidth1/ 2 - screenWidth1 /60* title.Length / 2), Convert.ToSingle(screenHeight1 /8));
-                for (int i = 0; i < solidBrushes.Length; i++)
-                {
-                    solidBrushes[i].Dispose();
-                }
-
             }
             finally
             {
                 if (pen != null) pen.Dispose();
+                axisGridPen.Dispose();
+                solidBrush.Dispose();
+                for (int i = 0; i < solidBrushes.Length; i++)
+                {
+                    solidBrushes[i].Dispose();
+                }
             }
 
 
@@ -614,7 +615,7 @@ namespace Plot3D
                 {
                     return x;
                 }
-            } while (Math.Abs(x - y) < 0.1);
+            } while (Math.Abs(x - y) > 0.1);
             return x;
         }
     }

@@ -142,9 +142,14 @@ namespace PELVAZO.Tests
             renderer.Chrs = lod.chromosomeID;
             renderer.Poss = lod.position;
             renderer.CNum = 2;
-            renderer.CNames = new List<string> { "Chr1", "Chr2" };
-            renderer.CPos = new List<double> { 0, 60 };
+            List<string> names = new List<string> { "Chr1", "Chr2" };
+            List<double> offsets = new List<double> { 0, 60 };
+            renderer.CNames = names;
+            renderer.CPos = offsets;
             renderer.CPos0 = new List<double> { 0, 0 };
+            // Given again, as a caller that draws anew does.
+            renderer.CNames = names;
+            renderer.CPos = offsets;
             renderer.Length = 110;
             renderer.ZHigh = 40;
             using (Bitmap bitmap = new Bitmap(400, 400))
