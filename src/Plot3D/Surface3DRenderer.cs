@@ -341,7 +341,6 @@ namespace Plot3D
             SolidBrush solidBrush = new SolidBrush(Color.Black);
             try
             {
-
                 double xR = length;
                 double yR = length;
                 // Tick step is chosen from length / zHigh and is used only for the z-axis ticks.
