@@ -10,13 +10,13 @@ namespace PELVAZO
     {
         /// <summary>
         /// 1 message (outEventMessage, outEventIsRunning), 2 the data changed, 3 a result file
-        /// (evenOutFileName) was written, 4 read the parameters again, 5 a result file is about to
+        /// (outEventFileName) was written, 4 read the parameters again, 5 a result file is about to
         /// be replaced.
         /// </summary>
         public int outEventType;
         public string outEventMessage;
         public bool outEventIsRunning;
-        public string evenOutFileName;
+        public string outEventFileName;
 
         public abstract event OutEventHandler EventOut;
 

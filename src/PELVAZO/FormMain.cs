@@ -503,7 +503,7 @@ namespace PELVAZO
                 case 3:
                     // The Results folder is named as Project names it, so the result is listed in
                     // place rather than copied onto itself.
-                    project.project_add_results(openFilePath, project.Project_path + "\\" + openFilePath.Remove(openFilePath.LastIndexOf('\\')) + "\\" + openFile.resultFolderName, control.evenOutFileName);
+                    project.project_add_results(openFilePath, project.Project_path + "\\" + openFilePath.Remove(openFilePath.LastIndexOf('\\')) + "\\" + openFile.resultFolderName, control.outEventFileName);
                     RefreshMenus();
                     break;
                 case 4:

@@ -2426,7 +2426,7 @@ namespace PELVAZO
                 }
             }
             // Type 3 reports the file name whether or not a source file was found to move.
-            this.evenOutFileName = fileName;
+            this.outEventFileName = fileName;
             this.outEventType = 3;
             this.outEventMessage = string.Empty;
             this.bh.Invoke(this, new EventArgs());

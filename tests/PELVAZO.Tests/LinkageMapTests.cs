@@ -51,7 +51,7 @@ namespace PELVAZO.Tests
                 ControlFileBase c = (ControlFileBase)sender;
                 events.Add(c.outEventType);
                 if (c.outEventType == 1) messages.Add(c.outEventMessage);
-                if (c.outEventType == 3) outFiles.Add(c.evenOutFileName);
+                if (c.outEventType == 3) outFiles.Add(c.outEventFileName);
             };
             control.Setdata(plmFile);
             control.SetPar(plmFile.GetParClass());
