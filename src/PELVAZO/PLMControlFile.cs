@@ -37,7 +37,7 @@ namespace PELVAZO
         private ContextMenuStrip contextMenuStripGroupMarker;
         private ContextMenuStrip contextMenuStripLinked;
 
-        private OutEventHandler bh;
+        private OutEventHandler eventOut;
         public PLMLinkage linkageMap;
         public int genomeStatus;
         private bool isChangeAnchor;
@@ -49,34 +49,35 @@ namespace PELVAZO
 
         /// <summary>
         /// A lock-free add: Combine builds a new delegate, and the compare-exchange stores it only
-        /// if bh is unchanged since it was read. Otherwise the loop retries with the newer value.
+        /// if eventOut is unchanged since it was read. Otherwise the loop retries with the newer
+        /// value.
         /// </summary>
         public override event OutEventHandler EventOut
         {
             add
             {
-                OutEventHandler handler = bh;
-                OutEventHandler handler2;
+                OutEventHandler handler = eventOut;
+                OutEventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    OutEventHandler value2 = (OutEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref bh, value2, handler2);
+                    expected = handler;
+                    OutEventHandler updated = (OutEventHandler)Delegate.Combine(expected, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref eventOut, updated, expected);
                 }
-                while (handler != handler2);
+                while (handler != expected);
             }
             // The same retry loop as add, using Remove.
             remove
             {
-                OutEventHandler handler = bh;
-                OutEventHandler handler2;
+                OutEventHandler handler = eventOut;
+                OutEventHandler expected;
                 do
                 {
-                    handler2 = handler;
-                    OutEventHandler value2 = (OutEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange(ref bh, value2, handler2);
+                    expected = handler;
+                    OutEventHandler updated = (OutEventHandler)Delegate.Remove(expected, value);
+                    handler = System.Threading.Interlocked.CompareExchange(ref eventOut, updated, expected);
                 }
-                while (handler != handler2);
+                while (handler != expected);
             }
         }
 
@@ -984,9 +985,10 @@ namespace PELVAZO
 
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            // bh is invoked directly, so EventOut needs a subscriber before any handler here runs.
+            // eventOut is invoked directly, so EventOut needs a subscriber before any handler here
+            // runs.
             // Type 2 with an empty message follows every change to the trees.
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void newGroupToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -1165,7 +1167,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1197,7 +1199,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1233,7 +1235,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void removeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1263,7 +1265,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void orderToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1273,7 +1275,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void upToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -1295,7 +1297,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1316,7 +1318,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1356,7 +1358,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void unlinkToolStripMenuItem4_Click(object sender, EventArgs e)
@@ -1377,7 +1379,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1397,7 +1399,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void upToolStripMenuItem2_Click(object sender, EventArgs e)
@@ -1428,7 +1430,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1460,7 +1462,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1494,7 +1496,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void deleteChromosomeToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1522,7 +1524,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void orderToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -1530,7 +1532,7 @@ namespace PELVAZO
             // Type 4 is raised before the run starts.
             this.outEventType = 4;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             int index = this.treeView1.Nodes.IndexOf(this.treeView1.SelectedNode);
             this.Ordering(index);
         }
@@ -1539,7 +1541,7 @@ namespace PELVAZO
         {
             this.outEventType = 4;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             int index = this.treeView1.Nodes.IndexOf(this.treeView1.SelectedNode);
             this.Rippling(index);
         }
@@ -1558,7 +1560,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void linkageMapToolStripMenuItem1_Click(object sender, EventArgs e)
@@ -1650,7 +1652,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void upToolStripMenuItem3_Click(object sender, EventArgs e)
@@ -1666,7 +1668,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1684,7 +1686,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
 
@@ -1715,7 +1717,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void tryToolStripMenuItem2_MouseEnter(object sender, EventArgs e)
@@ -1752,7 +1754,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void unlinkToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1770,7 +1772,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void deleteToolStripMenuItem2_Click(object sender, EventArgs e)
@@ -1788,7 +1790,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void linkToToolStripMenuItem_MouseEnter(object sender, EventArgs e)
@@ -1814,7 +1816,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void tryToolStripMenuItem_MouseEnter(object sender, EventArgs e)
@@ -1845,7 +1847,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void deleteToolStripMenuItem4_Click(object sender, EventArgs e)
@@ -1861,7 +1863,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void toolStripMenuItem2_MouseEnter(object sender, EventArgs e)
@@ -1886,7 +1888,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void toolStripMenuItem3_MouseEnter(object sender, EventArgs e)
@@ -1917,7 +1919,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void unlinkToolStripMenuItem3_Click(object sender, EventArgs e)
@@ -1933,7 +1935,7 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
         #endregion Private Methods
 
@@ -2087,7 +2089,7 @@ namespace PELVAZO
                         {
                             this.outEventType = 1;
                             this.outEventMessage = "Output file fail.Please order all groups!";
-                            this.bh.Invoke(this, new EventArgs());
+                            this.eventOut.Invoke(this, new EventArgs());
                         }
                         break;
                 }
@@ -2099,7 +2101,7 @@ namespace PELVAZO
                 this.outEventType = 1;
                 this.outEventMessage = "PLM error!";
                 this.outEventIsRunning = false;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
                 this.AddLogFileMessage(this.outEventMessage);
                 return;
             }
@@ -2224,7 +2226,7 @@ namespace PELVAZO
             this.outEventType = 1;
             this.outEventMessage = "Start Grouping...";
             this.outEventIsRunning = true;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
             this.linkageMap.Group(ref this.genomeStatus);
 
@@ -2240,11 +2242,11 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.outEventType = 1;
             this.outEventMessage = "Grouping completed!";
             this.outEventIsRunning = false;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
         }
 
@@ -2253,7 +2255,7 @@ namespace PELVAZO
             this.outEventType = 1;
             this.outEventMessage = "Start Ordering...";
             this.outEventIsRunning = true;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
             if (num < 0)
             {
@@ -2276,11 +2278,11 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.outEventType = 1;
             this.outEventMessage = "Ordering completed!";
             this.outEventIsRunning = false;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
         }
 
@@ -2289,7 +2291,7 @@ namespace PELVAZO
             this.outEventType = 1;
             this.outEventMessage = "Start Rippling...";
             this.outEventIsRunning = true;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
             if (num < 0)
             {
@@ -2310,11 +2312,11 @@ namespace PELVAZO
             this.isChangeGroup = true;
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.outEventType = 1;
             this.outEventMessage = "Rippling completed!";
             this.outEventIsRunning = false;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
         }
 
@@ -2323,7 +2325,7 @@ namespace PELVAZO
             this.outEventType = 1;
             this.outEventMessage = "Start output file!";
             this.outEventIsRunning = true;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
 
             // Both folders are created if missing before files are written or moved.
@@ -2338,7 +2340,7 @@ namespace PELVAZO
             // Type 5 is raised after the folders exist and before Output writes files.
             this.outEventType = 5;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.linkageMap.Output();
             this.AddOutPutFile("sum");
             this.AddOutPutFile("mtp");
@@ -2363,11 +2365,11 @@ namespace PELVAZO
             }
             this.outEventType = 2;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.outEventType = 1;
             this.outEventMessage = "End output file!";
             this.outEventIsRunning = false;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
             this.AddLogFileMessage(this.outEventMessage);
         }
 
@@ -2429,7 +2431,7 @@ namespace PELVAZO
             this.outEventFileName = fileName;
             this.outEventType = 3;
             this.outEventMessage = string.Empty;
-            this.bh.Invoke(this, new EventArgs());
+            this.eventOut.Invoke(this, new EventArgs());
         }
 
         private void SaveAnchor()
@@ -3565,7 +3567,7 @@ namespace PELVAZO
                 this.isChangeGroup = true;
                 this.outEventType = 2;
                 this.outEventMessage = string.Empty;
-                this.bh.Invoke(this, new EventArgs());
+                this.eventOut.Invoke(this, new EventArgs());
             }
         }
     }
