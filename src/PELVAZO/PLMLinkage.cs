@@ -503,19 +503,19 @@ namespace PELVAZO
             // Packs the names into one flat array of character codes, with group i starting at i *
             // dataChromosomeNameLen. For example, with length 4, "Ch1" becomes 67,104,49,32.
             // ASCIIEncoding replaces any non-ASCII character with '?'.
-            int[] out_groName1;
-            out_groName1 = new int[inp_groNum * mapFile.dataChromosomeNameLen];
+            int[] out_groNameInt;
+            out_groNameInt = new int[inp_groNum * mapFile.dataChromosomeNameLen];
             for (int i = 0; i < out_groName.Count; i++)
             {
                 for (int j = 0; j < out_groName[i].Length; j++)
                 {
                     ASCIIEncoding asciiEncoding = new ASCIIEncoding();
                     int intAsciiCode = (int)asciiEncoding.GetBytes(out_groName[i][j].ToString())[0];
-                    out_groName1[i * mapFile.dataChromosomeNameLen + j] = intAsciiCode;
+                    out_groNameInt[i * mapFile.dataChromosomeNameLen + j] = intAsciiCode;
                 }
             }
             mapFile.PLMOUTPUT(inp_prelen, inp_prefix, inp_maknum, inp_anchor, out_group, outnum, unNum, delNum, inp_groNum,
-                out_groName1, out_marnum, out_markerID, out_position, isLODmatrix, isRecombination, isDistancematrix);
+                out_groNameInt, out_marnum, out_markerID, out_position, isLODmatrix, isRecombination, isDistancematrix);
         }
 
         /// <summary>
@@ -1009,26 +1009,26 @@ namespace PELVAZO
         /// </summary>
         private int GetAnchorID(string name, int id)
         {
-            int num = -1;
+            int markerID = -1;
             for (int i = 0; i < mapFile.markerNames.Count; i++)
             {
                 if (name == mapFile.markerNames[i])
                 {
-                    num = i + 1;
+                    markerID = i + 1;
                 }
             }
-            int num1 = 0;
+            int anchorGroup = 0;
             for (int i = 0; i < anchorID.Count; i++)
             {
                 for (int j = 0; j < anchorID[i].Count; j++)
                 {
-                    if (num == anchorID[i][j])
+                    if (markerID == anchorID[i][j])
                     {
-                        num1 = i + 1;
+                        anchorGroup = i + 1;
                     }
                 }
             }
-            return num1;
+            return anchorGroup;
         }
 
         /// <summary>
@@ -1161,20 +1161,20 @@ namespace PELVAZO
         /// </summary>
         public float[] ChangeArrayRec(float[] data)
         {
-            float[] datamatrix_ = new float[data.Length];
+            float[] output = new float[data.Length];
             for (int i = 0; i < data.Length; i++)
             {
-                float par1 = data[i];
-                if (par1 > 0.5)
+                float value = data[i];
+                if (value > 0.5)
                 {
-                    datamatrix_[i] = 1.0f - par1;
+                    output[i] = 1.0f - value;
                 }
                 else
                 {
-                    datamatrix_[i] = par1;
+                    output[i] = value;
                 }
             }
-            return datamatrix_;
+            return output;
         }
 
         public List<List<int>> GetAnchorList(int[] anchor)
