@@ -911,11 +911,11 @@ namespace PELVAZO
                     this.linkageMap.anchorID.Add(grouplist);
                     TreeNode treenode = new TreeNode();
                     int countind = 1;
-                    bool trytime = false;
+                    bool isNameFree = false;
                     // This repeats full passes until a pass finds no match, because node names are
                     // not sorted. For example, with nodes Anchor2 then Anchor1, the first pass
                     // ends at 2, the second at 3, and the third confirms 3.
-                    while (!trytime)
+                    while (!isNameFree)
                     {
                         int count = countind;
                         for (int i = 0; i < this.treeView1.Nodes.Count; i++)
@@ -927,11 +927,11 @@ namespace PELVAZO
                         }
                         if (countind != count)
                         {
-                            trytime = false;
+                            isNameFree = false;
                         }
                         else
                         {
-                            trytime = true;
+                            isNameFree = true;
                         }
                     }
                     treenode.Name = "Anchor" + countind.ToString();
@@ -942,10 +942,10 @@ namespace PELVAZO
                     break;
                 default:
                     int cnum = 1;
-                    bool trytimechr = false;
+                    bool isChrNameFree = false;
                     // The same search over chromosome names: the result is the smallest
                     // "Chromosome" + n not already used.
-                    while (!trytimechr)
+                    while (!isChrNameFree)
                     {
                         int numchr = cnum;
                         for (int i = 0; i < this.linkageMap.chromosomes.Count; i++)
@@ -957,11 +957,11 @@ namespace PELVAZO
                         }
                         if (cnum != numchr)
                         {
-                            trytimechr = false;
+                            isChrNameFree = false;
                         }
                         else
                         {
-                            trytimechr = true;
+                            isChrNameFree = true;
                         }
                     }
 
@@ -2790,7 +2790,7 @@ namespace PELVAZO
             for (int j = 0; j < dataview.Rows.Count; j++)
             {
                 int natmark = Convert.ToInt16(dataview.Rows[j].Cells[0].Value);
-                bool tryorconv = false;
+                bool isFound = false;
                 for (int i = 0; i < anchor.Count; i++)
                 {
                     for (int j1 = 0; j1 < anchor[i].Count; j1++)
@@ -2799,7 +2799,7 @@ namespace PELVAZO
                         int anchmark = anchor[i][j1];
                         if (natmark == anchmark)
                         {
-                            tryorconv = true;
+                            isFound = true;
                             // Column 0 holds the marker id and column 2 the 1-based anchor number,
                             // with 0 for none. Anchored rows are shaded grey.
                             dataview.Rows[j].Cells[2].Value = anum;
@@ -2808,7 +2808,7 @@ namespace PELVAZO
                         }
                     }
                 }
-                if (!tryorconv)
+                if (!isFound)
                 {
                     dataview.Rows[j].Cells[2].Value = 0;
                     dataview.Rows[j].DefaultCellStyle.BackColor = Color.White;
@@ -2821,7 +2821,7 @@ namespace PELVAZO
             for (int j = 0; j < dataview.Rows.Count; j++)
             {
                 int natmark = Convert.ToInt16(dataview.Rows[j].Cells[0].Value);
-                bool tryorconv = false;
+                bool isFound = false;
                 for (int i = 0; i < chrs.Count; i++)
                 {
                     for (int j1 = 0; j1 < chrs[i].MarkerId.Count; j1++)
@@ -2830,14 +2830,14 @@ namespace PELVAZO
                         int anchmark = chrs[i].MarkerId[j1];
                         if (natmark == anchmark)
                         {
-                            tryorconv = true;
+                            isFound = true;
                             // Column 3 holds the 1-based group number, or 0 when the marker is in
                             // no group. If a marker appears in two groups, the later one wins.
                             dataview.Rows[j].Cells[3].Value = anum;
                         }
                     }
                 }
-                if (!tryorconv)
+                if (!isFound)
                 {
                     dataview.Rows[j].Cells[3].Value = 0;
                 }
