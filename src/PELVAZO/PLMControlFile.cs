@@ -3452,8 +3452,7 @@ namespace PELVAZO
                     // The group number passed is target + 1, which is 1-based.
                     if (this.genomeStatus >= 2)
                     {
-                        int mID = this.linkageMap.chromosomes[movegroupID].MarkerId[moveID];
-                        int id = mID;
+                        int id = this.linkageMap.chromosomes[movegroupID].MarkerId[moveID];
                         int target = targegroupID;
                         int option;
                         if (movegroupID == targegroupID)
