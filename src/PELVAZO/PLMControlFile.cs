@@ -2407,13 +2407,13 @@ namespace PELVAZO
                 // The EC output is named base + "EC.plm", not base + ".EC".
                 fileName = Path.GetFileNameWithoutExtension(linkageMap.mapFile.filePath) + type + ".plm";
             }
-            string inOuepath = Path.Combine(linkageMap.mapFile.folderFile, fileName);
+            string sourcePath = Path.Combine(linkageMap.mapFile.folderFile, fileName);
             string copyoutfile = Path.Combine(linkageMap.mapFile.inputFileResultsPathAbs, fileName);
             if (!Directory.Exists(linkageMap.mapFile.inputFileResultsPathAbs))
             {
                 Directory.CreateDirectory(linkageMap.mapFile.inputFileResultsPathAbs);
             }
-            if (File.Exists(inOuepath))
+            if (File.Exists(sourcePath))
             {
                 if (File.Exists(copyoutfile))
                 {
@@ -2421,10 +2421,10 @@ namespace PELVAZO
                     // older result is deleted first.
                     File.Delete(copyoutfile);
                 }
-                File.Move(inOuepath, copyoutfile);
-                if (File.Exists(inOuepath))
+                File.Move(sourcePath, copyoutfile);
+                if (File.Exists(sourcePath))
                 {
-                    File.Delete(inOuepath);
+                    File.Delete(sourcePath);
                 }
             }
             // Type 3 reports the file name whether or not a source file was found to move.
