@@ -72,8 +72,7 @@ namespace PELVAZO
             try
             {
                 string dirPath = Path.GetDirectoryName(path);
-                bool ress = Directory.Exists(dirPath);//if existss return true
-                return ress;
+                return Directory.Exists(dirPath);//if existss return true
             }
             catch
             {
