@@ -30,7 +30,7 @@ namespace PELVAZO
                 char[] splitchar = { ' ', '\t', '\r', '\n' };
                 for (int i = 0; i < datalist.Length; i++)
                 {
-                    string[] X = datalist[i].Split(splitchar, StringSplitOptions.RemoveEmptyEntries);
+                    string[] fields = datalist[i].Split(splitchar, StringSplitOptions.RemoveEmptyEntries);
                     // Lines starting with "!" and empty or blank lines are skipped, so only data
                     // lines advance pCount.
                     if (datalist[i].IndexOf("!") != 0 && datalist[i].Trim() != string.Empty)
@@ -39,25 +39,25 @@ namespace PELVAZO
                         // missingRate, the fifth deleteMethod, and any later lines are ignored.
                         if (pCount == 0)
                         {
-                            this.missingRate = Convert.ToDouble(X[0]);
+                            this.missingRate = Convert.ToDouble(fields[0]);
                         }
                         if (pCount == 1)
                         {
-                            this.pValues = Convert.ToDouble(X[0]);
+                            this.pValues = Convert.ToDouble(fields[0]);
                         }
                         if (pCount == 2)
                         {
                             // Convert.ToInt16 throws on values outside the Int16 range or with a
                             // fraction, even though the fields are int.
-                            this.anchorInfo = Convert.ToInt16(X[0]);
+                            this.anchorInfo = Convert.ToInt16(fields[0]);
                         }
                         if (pCount == 3)
                         {
-                            this.missingMarkers = Convert.ToInt16(X[0]);
+                            this.missingMarkers = Convert.ToInt16(fields[0]);
                         }
                         if (pCount == 4)
                         {
-                            this.deleteMethod = Convert.ToInt16(X[0]);
+                            this.deleteMethod = Convert.ToInt16(fields[0]);
                         }
                         pCount++;
                     }
@@ -70,18 +70,18 @@ namespace PELVAZO
             // Save writes only when IsExists reports the file; otherwise nothing is written.
             if (IsExists(this.inputFilePARPathAbs))
             {
-                StreamWriter OBJwriter2 = new StreamWriter(this.inputFilePARPathAbs, false, Encoding.Default);//打开文件
-                string emptystring = " ";
-                OBJwriter2.WriteLine(PELVAZO.Src.Module.BIN.BIN.Par_head);
+                StreamWriter writer = new StreamWriter(this.inputFilePARPathAbs, false, Encoding.Default);//打开文件
+                string space = " ";
+                writer.WriteLine(PELVAZO.Src.Module.BIN.BIN.Par_head);
                 // The value is padded to 10 characters before its label, so Read can take the
                 // first whitespace-separated token as the value.
-                OBJwriter2.WriteLine(this.missingRate.ToString().PadRight(10) + emptystring + PELVAZO.Src.Module.BIN.BIN.Par_missingRate);
-                OBJwriter2.WriteLine(this.pValues.ToString().PadRight(10) + emptystring + PELVAZO.Src.Module.BIN.BIN.Par_pValues);
-                OBJwriter2.WriteLine(this.anchorInfo.ToString().PadRight(10) + emptystring + PELVAZO.Src.Module.BIN.BIN.Par_anchorInfo);
-                OBJwriter2.WriteLine(this.missingMarkers.ToString().PadRight(10) + emptystring + PELVAZO.Src.Module.BIN.BIN.Par_missingMarkers);
-                OBJwriter2.WriteLine(this.deleteMethod.ToString().PadRight(10) + emptystring + PELVAZO.Src.Module.BIN.BIN.Par_deleteMethod);
-                OBJwriter2.Close();//关闭文件
-                OBJwriter2.Dispose();
+                writer.WriteLine(this.missingRate.ToString().PadRight(10) + space + PELVAZO.Src.Module.BIN.BIN.Par_missingRate);
+                writer.WriteLine(this.pValues.ToString().PadRight(10) + space + PELVAZO.Src.Module.BIN.BIN.Par_pValues);
+                writer.WriteLine(this.anchorInfo.ToString().PadRight(10) + space + PELVAZO.Src.Module.BIN.BIN.Par_anchorInfo);
+                writer.WriteLine(this.missingMarkers.ToString().PadRight(10) + space + PELVAZO.Src.Module.BIN.BIN.Par_missingMarkers);
+                writer.WriteLine(this.deleteMethod.ToString().PadRight(10) + space + PELVAZO.Src.Module.BIN.BIN.Par_deleteMethod);
+                writer.Close();//关闭文件
+                writer.Dispose();
             }
         }
         public override void GetDefault()
