@@ -895,8 +895,8 @@ namespace PELVAZO
                 // the second are ignored.
                 string[] tmp = text[i].Split(separator, StringSplitOptions.RemoveEmptyEntries);
                 IRow row = sheet.CreateRow(i);
-                row.CreateCell(0).SetCellValue(tmp[0].ToString());
-                row.CreateCell(1).SetCellValue(tmp[1].ToString());
+                row.CreateCell(0).SetCellValue(tmp[0]);
+                row.CreateCell(1).SetCellValue(tmp[1]);
             }
         }
         /// <summary>
