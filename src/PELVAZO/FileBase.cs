@@ -624,8 +624,8 @@ namespace PELVAZO
         public string GetDoubleL(object obj)
         {
             string data = obj.ToString().Trim();
-            int len1 = data.Length;
-            int len2 = data.LastIndexOf('.');
+            int length = data.Length;
+            int dotIndex = data.LastIndexOf('.');
             string RE = data;
             try
             {
@@ -647,12 +647,12 @@ namespace PELVAZO
         public string GetDoubleQ(object obj)
         {
             string data = obj.ToString().Trim();
-            int len3 = data.Length;
-            int len2 = data.LastIndexOf('.');
+            int length = data.Length;
+            int dotIndex = data.LastIndexOf('.');
             // dotlen is the number of characters after the last dot. Without a dot, LastIndexOf is
             // -1 and dotlen equals the full length. So "123456" (dotlen 6) is reformatted to
             // "123456", while "1.23" (dotlen 2) is returned unchanged.
-            int dotlen = len3 - len2 - 1;
+            int dotlen = length - dotIndex - 1;
             string RE = data;
             try
             {
@@ -674,9 +674,9 @@ namespace PELVAZO
         public string GetDoubleP(object obj)
         {
             string data = obj.ToString().Trim();
-            int len3 = data.Length;
-            int len2 = data.LastIndexOf('.');
-            int dotlen = len3 - len2 - 1;
+            int length = data.Length;
+            int dotIndex = data.LastIndexOf('.');
+            int dotlen = length - dotIndex - 1;
             string RE = data;
             try
             {
