@@ -208,22 +208,22 @@ namespace PELVAZO
         /// </summary>
         public override void WriteExcel(ref IWorkbook workbook)
         {
-            ISheet sheet0 = workbook.CreateSheet(Properties.Settings.Default.Data_nameGeneralInfo);
-            WriteGeneralInfo(ref sheet0);
+            ISheet generalInfoSheet = workbook.CreateSheet(Properties.Settings.Default.Data_nameGeneralInfo);
+            WriteGeneralInfo(ref generalInfoSheet);
 
-            ISheet sheet1 = workbook.CreateSheet(Properties.Settings.Default.Data_nameParent);
-            ISheet sheet2 = workbook.CreateSheet(Properties.Settings.Default.Data_nameGenotype);
-            ISheet sheet3 = workbook.CreateSheet(Properties.Settings.Default.Data_nameAnchor);
+            ISheet parentSheet = workbook.CreateSheet(Properties.Settings.Default.Data_nameParent);
+            ISheet genotypeSheet = workbook.CreateSheet(Properties.Settings.Default.Data_nameGenotype);
+            ISheet anchorSheet = workbook.CreateSheet(Properties.Settings.Default.Data_nameAnchor);
 
-            List<string> text1 = new List<string>();
-            List<string> text2 = new List<string>();
-            List<string> text3 = new List<string>();
+            List<string> parentLines = new List<string>();
+            List<string> genotypeLines = new List<string>();
+            List<string> anchorLines = new List<string>();
 
-            GetDataOneLine(ref text1, ref text2, ref text3);
+            GetDataOneLine(ref parentLines, ref genotypeLines, ref anchorLines);
 
-            WriteParent(ref sheet1, text1);
-            WriteGenotype(workbook, ref sheet2, text2, populationSize,true);
-            WriteAnchor(ref sheet3, text3);
+            WriteParent(ref parentSheet, parentLines);
+            WriteGenotype(workbook, ref genotypeSheet, genotypeLines, populationSize,true);
+            WriteAnchor(ref anchorSheet, anchorLines);
 
         }
 
@@ -241,12 +241,12 @@ namespace PELVAZO
                 return;
             }
 
-            ISheet sheet0 = book.GetSheet(Properties.Settings.Default.Data_nameGeneralInfo);
-            ISheet sheet1 = book.GetSheet(Properties.Settings.Default.Data_nameParent);
-            ISheet sheet2 = book.GetSheet(Properties.Settings.Default.Data_nameGenotype);
-            ISheet sheet3 = book.GetSheet(Properties.Settings.Default.Data_nameAnchor);
+            ISheet generalInfoSheet = book.GetSheet(Properties.Settings.Default.Data_nameGeneralInfo);
+            ISheet parentSheet = book.GetSheet(Properties.Settings.Default.Data_nameParent);
+            ISheet genotypeSheet = book.GetSheet(Properties.Settings.Default.Data_nameGenotype);
+            ISheet anchorSheet = book.GetSheet(Properties.Settings.Default.Data_nameAnchor);
 
-            if (sheet0 == null || sheet1 == null || sheet2 == null || sheet3 == null)
+            if (generalInfoSheet == null || parentSheet == null || genotypeSheet == null || anchorSheet == null)
             {
                 SetErrorCode(102);
                 return;
@@ -258,17 +258,17 @@ namespace PELVAZO
             {
                 writeFile.WriteLine(SNP.Input_head);
 
-                WriteGeneralInfoSheet(ref writeFile, sheet0);
+                WriteGeneralInfoSheet(ref writeFile, generalInfoSheet);
 
                 writeFile.WriteLine(SNP.Input_headMarkerTypesOfParents);
-                WriteSheet(ref writeFile, sheet1);
+                WriteSheet(ref writeFile, parentSheet);
 
                 writeFile.WriteLine(SNP.Input_headMarkerTypesOfProgenies);
-                WriteSheet(ref writeFile, sheet2);
+                WriteSheet(ref writeFile, genotypeSheet);
 
 
                 writeFile.WriteLine(SNP.Input_headAnchor);
-                WriteSheet(ref writeFile, sheet3);
+                WriteSheet(ref writeFile, anchorSheet);
             }
             finally
             {
@@ -357,25 +357,25 @@ namespace PELVAZO
         public void WriteGeneralInfo(ref ISheet sheet)
         { 
 
-            IRow row00 = sheet.CreateRow(0);
-            row00.CreateCell(0).SetCellValue(mappingPopulationType.ToString());
-            row00.CreateCell(1).SetCellValue(SNP.Input_mappingPopulationType);
+            IRow row0 = sheet.CreateRow(0);
+            row0.CreateCell(0).SetCellValue(mappingPopulationType.ToString());
+            row0.CreateCell(1).SetCellValue(SNP.Input_mappingPopulationType);
 
-            IRow row01 = sheet.CreateRow(1);
-            row01.CreateCell(0).SetCellValue(mappingFunction.ToString());
-            row01.CreateCell(1).SetCellValue(SNP.Input_mappingFunction);
+            IRow row1 = sheet.CreateRow(1);
+            row1.CreateCell(0).SetCellValue(mappingFunction.ToString());
+            row1.CreateCell(1).SetCellValue(SNP.Input_mappingFunction);
 
-            IRow row10 = sheet.CreateRow(2);
-            row10.CreateCell(0).SetCellValue(markerSpaceType.ToString());
-            row10.CreateCell(1).SetCellValue(SNP.Input_markerSpaceType);
+            IRow row2 = sheet.CreateRow(2);
+            row2.CreateCell(0).SetCellValue(markerSpaceType.ToString());
+            row2.CreateCell(1).SetCellValue(SNP.Input_markerSpaceType);
 
-            IRow row11 = sheet.CreateRow(3);
-            row11.CreateCell(0).SetCellValue(numberOfMarkers.ToString());
-            row11.CreateCell(1).SetCellValue(SNP.Input_markersNumbers);
+            IRow row3 = sheet.CreateRow(3);
+            row3.CreateCell(0).SetCellValue(numberOfMarkers.ToString());
+            row3.CreateCell(1).SetCellValue(SNP.Input_markersNumbers);
 
-            IRow row12 = sheet.CreateRow(4);
-            row12.CreateCell(0).SetCellValue(populationSize.ToString());
-            row12.CreateCell(1).SetCellValue(SNP.Input_populationSize);         
+            IRow row4 = sheet.CreateRow(4);
+            row4.CreateCell(0).SetCellValue(populationSize.ToString());
+            row4.CreateCell(1).SetCellValue(SNP.Input_populationSize);         
         }
 
         /// <summary>
