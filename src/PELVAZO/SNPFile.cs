@@ -60,7 +60,7 @@ namespace PELVAZO
             // Names come back as one character code per cell, laid out [character position,
             // marker]. A marker's name is read down one column, so the first index must stay the
             // name length.
-            int[,] markerNamess = new int[dataMarkerNameLen, numberOfMarkers];
+            int[,] markerNameCodes = new int[dataMarkerNameLen, numberOfMarkers];
             anchorInfo = new int[numberOfMarkers];
             missingRate = new float[numberOfMarkers];
 
@@ -68,7 +68,7 @@ namespace PELVAZO
             // The native check fills the name codes, anchor flags and missing rates for each
             // marker, in marker order.
             CHECKERRORSNP(TypeSoftware.SoftwareGAPL, forlength, filePath, numberOfMarkers,
-                          markerNamess, anchorInfo, missingRate, ref errorNum);
+                          markerNameCodes, anchorInfo, missingRate, ref errorNum);
             ReadLOGFile();
             if (errorNum >= 100) return;
 
@@ -79,7 +79,7 @@ namespace PELVAZO
                 string mName = string.Empty;
                 for (int j = 0; j < dataMarkerNameLen; j++)
                 {
-                    int tempAscii = markerNamess[j, i];
+                    int tempAscii = markerNameCodes[j, i];
                     mName = mName + System.Text.Encoding.ASCII.GetString(new byte[] { (byte)tempAscii });
                 }
                 markerNames.Add(mName.Trim());
@@ -99,13 +99,13 @@ namespace PELVAZO
         public override void GetData(string path)
         {
             filePath = path;
-            string[] s = File.ReadAllLines(path);
+            string[] lines = File.ReadAllLines(path);
 
             int line = 1;
 
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
-                string text = s[i].Trim();
+                string text = lines[i].Trim();
                 string[] values = text.Split(separator, StringSplitOptions.RemoveEmptyEntries);
 
                 if (text.IndexOf("!") != 0 && text != String.Empty)
@@ -159,9 +159,9 @@ namespace PELVAZO
                 string fileEx = path.Remove(0, path.LastIndexOf(".") + 1).ToLower();
                 if (fileEx == fileType)
                 {
-                    System.IO.FileInfo di = new System.IO.FileInfo(filePath);
-                    System.IO.FileInfo dir = new System.IO.FileInfo(path);
-                    if (!string.Equals(di.FullName, dir.FullName, StringComparison.OrdinalIgnoreCase))
+                    System.IO.FileInfo sourceFile = new System.IO.FileInfo(filePath);
+                    System.IO.FileInfo targetFile = new System.IO.FileInfo(path);
+                    if (!string.Equals(sourceFile.FullName, targetFile.FullName, StringComparison.OrdinalIgnoreCase))
                     {
                         System.IO.File.Copy(filePath, path, true);
                     }
@@ -322,20 +322,20 @@ namespace PELVAZO
         /// </summary>
         public void GetHeadParameter(string path)
         {
-            string[] s = File.ReadAllLines(path);
+            string[] lines = File.ReadAllLines(path);
             List<int> num = new List<int>();
 
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
-                string text = s[i].Trim();
+                string text = lines[i].Trim();
                 if (text.IndexOf('!') != 0 && text != string.Empty)
                 {
                     try
                     {
-                        int a = Convert.ToInt32(s[i].Split(separator, StringSplitOptions.RemoveEmptyEntries)[0]);
+                        int a = Convert.ToInt32(lines[i].Split(separator, StringSplitOptions.RemoveEmptyEntries)[0]);
                         num.Add(a);
                         // Setting i past the end stops the loop once five values are collected.
-                        if (num.Count >= 5) i = s.Length;
+                        if (num.Count >= 5) i = lines.Length;
                     }
                     catch { }
                 }
@@ -386,7 +386,7 @@ namespace PELVAZO
         /// </summary>
         public void GetDataOneLine(ref List<string> parent, ref List<string> genotype,ref List<string> anchor)
         {
-            string[] s = File.ReadAllLines(filePath);
+            string[] lines = File.ReadAllLines(filePath);
 
             int head = 6;
             int markerNum = numberOfMarkers;
@@ -394,9 +394,9 @@ namespace PELVAZO
 
             int line = 1;
 
-            for (int i = 0; i < s.Length; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
-                string text = s[i].Trim();
+                string text = lines[i].Trim();
                 if (text.IndexOf("!") != 0 && text != string.Empty)
                 {
                     if (line >= head)
@@ -492,14 +492,14 @@ namespace PELVAZO
 
             for (int i = 0; i < numberOfMarkers; i++)
             {
-                object[] a = new object[data.ColumnCount];
-                a[0] = i + 1;
-                a[1] = markerNames[i];
+                object[] rowValues = new object[data.ColumnCount];
+                rowValues[0] = i + 1;
+                rowValues[1] = markerNames[i];
 
                 // Values that fail to convert are shown as 0 rather than stopping the fill.
-                try { a[2] = Convert.ToInt16(anchorInfo[i]); } catch { a[2] = 0; }
-                try { a[3] = Convert.ToDouble(missingRate[i]); } catch { a[3] = 0; }
-                data.Rows.Add(a);
+                try { rowValues[2] = Convert.ToInt16(anchorInfo[i]); } catch { rowValues[2] = 0; }
+                try { rowValues[3] = Convert.ToDouble(missingRate[i]); } catch { rowValues[3] = 0; }
+                data.Rows.Add(rowValues);
             }
 
         }
@@ -518,17 +518,17 @@ namespace PELVAZO
             {
                 return;
             }
-            string[] s = File.ReadAllLines(resultPath);
-            if (s.Length <= 1) return;
+            string[] lines = File.ReadAllLines(resultPath);
+            if (lines.Length <= 1) return;
 
-            for (int i = 1; i < s.Length; i++)
+            for (int i = 1; i < lines.Length; i++)
             {
-                string[] s1 = s[i].Trim().Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                string[] values = lines[i].Trim().Split(separator, StringSplitOptions.RemoveEmptyEntries);
 
-                try { data.Rows[i - 1].Cells[3].Value = Convert.ToDouble(s1[3]); } catch { data.Rows[i - 1].Cells[3].Value = 0; }
-                try { data.Rows[i - 1].Cells[4].Value = Convert.ToDouble(s1[4]); } catch { data.Rows[i - 1].Cells[4].Value = 0; }
-                try { data.Rows[i - 1].Cells[5].Value = Convert.ToDouble(s1[5]); } catch { data.Rows[i - 1].Cells[5].Value = 0; }
-                try { data.Rows[i - 1].Cells[6].Value = Convert.ToInt16(s1[6]); } catch { data.Rows[i - 1].Cells[6].Value = 0; }
+                try { data.Rows[i - 1].Cells[3].Value = Convert.ToDouble(values[3]); } catch { data.Rows[i - 1].Cells[3].Value = 0; }
+                try { data.Rows[i - 1].Cells[4].Value = Convert.ToDouble(values[4]); } catch { data.Rows[i - 1].Cells[4].Value = 0; }
+                try { data.Rows[i - 1].Cells[5].Value = Convert.ToDouble(values[5]); } catch { data.Rows[i - 1].Cells[5].Value = 0; }
+                try { data.Rows[i - 1].Cells[6].Value = Convert.ToInt16(values[6]); } catch { data.Rows[i - 1].Cells[6].Value = 0; }
             }
 
         }
