@@ -305,8 +305,7 @@ namespace PELVAZO
         }
         public override Figures GetFiguresClass()
         {
-            Figures fir = new Figures();
-            return fir;
+            return new Figures();
         }
 
         public override FiguresBase GetFiguresDataClass(string method)
@@ -332,8 +331,7 @@ namespace PELVAZO
                 {
                     try
                     {
-                        int a = Convert.ToInt32(lines[i].Split(separator, StringSplitOptions.RemoveEmptyEntries)[0]);
-                        num.Add(a);
+                        num.Add(Convert.ToInt32(lines[i].Split(separator, StringSplitOptions.RemoveEmptyEntries)[0]));
                         // Setting i past the end stops the loop once five values are collected.
                         if (num.Count >= 5) i = lines.Length;
                     }
