@@ -54,12 +54,12 @@ namespace PELVAZO
         public override void LoadData(string path)
         {
             GetPath(path);
-            int num = GetL(filePath);
+            int filePathLen = GetL(filePath);
 
             errorNum = 0;
             // The native check writes a log, which is read even when the check fails. Error codes
             // of 100 or more stop loading before CloseFortran and before parsing.
-            CHECKERRORPLQ(num, filePath, ref errorNum);
+            CHECKERRORPLQ(filePathLen, filePath, ref errorNum);
             ReadLOGFile();
             if (errorNum >= 100)
             {
@@ -80,7 +80,7 @@ namespace PELVAZO
             int i_info = 1;
             int i_chr = 1;
             int i_mk = 1;
-            int temp = 0;
+            int markerCount = 0;
             for (int i = 0; i < strs.Length; i++)
             {
                 string line = strs[i];
@@ -133,14 +133,14 @@ namespace PELVAZO
                             chr.chrName = strtemp[0];
                             chr.markerNum = Convert.ToInt16(strtemp[1]);
                             chromosomes.Add(chr);
-                            temp += chr.markerNum;
+                            markerCount += chr.markerNum;
                             i_chr++;
                         }
                         #endregion
                         if (i_info > (numInfo + numberOfChromosomes))
                         {
                             #region read linkagemap
-                            if (i_mk <= temp)
+                            if (i_mk <= markerCount)
                             {
                                 Marker marker = new Marker();
                                 marker.markerName = strtemp[0];
@@ -150,7 +150,7 @@ namespace PELVAZO
                                 i_mk++;
                             }
                             #endregion
-                            if (i_info > (numInfo + numberOfChromosomes + temp))
+                            if (i_info > (numInfo + numberOfChromosomes + markerCount))
                             {
                                 i = strs.Length;
                             }
@@ -191,11 +191,11 @@ namespace PELVAZO
 
                 if (saveType == fileType)
                 {
-                    FileInfo file1 = new FileInfo(filePath);
-                    FileInfo file2 = new FileInfo(savePath);
+                    FileInfo sourceFile = new FileInfo(filePath);
+                    FileInfo targetFile = new FileInfo(savePath);
                     // The path comparison ignores case, so saving onto the loaded file under a
                     // differently cased name does not copy the file onto itself.
-                    if (!string.Equals(file1.FullName, file2.FullName, StringComparison.OrdinalIgnoreCase))
+                    if (!string.Equals(sourceFile.FullName, targetFile.FullName, StringComparison.OrdinalIgnoreCase))
                     {
                         File.Copy(filePath, savePath, true);
                     }
@@ -282,13 +282,13 @@ namespace PELVAZO
                 return;
             }
             ISheet generalInfoSheet = book.GetSheet(Properties.Settings.Default.Data_nameGeneralInfo);
-            ISheet frequenceSheet = book.GetSheet(Properties.Settings.Default.Data_nameChromosome);
+            ISheet chrSheet = book.GetSheet(Properties.Settings.Default.Data_nameChromosome);
             ISheet linkageMapSheet = book.GetSheet(Properties.Settings.Default.Data_nameLinkageMap);
             ISheet genotypeSheet = book.GetSheet(Properties.Settings.Default.Data_nameGenotype);
             ISheet phenotypeSheet = book.GetSheet(Properties.Settings.Default.Data_namePhenotype);
             // Error 101 means the workbook could not be opened, and 102 means any of the five
             // sheets is missing; in both cases filePath is left untouched.
-            if (generalInfoSheet == null || frequenceSheet == null || linkageMapSheet == null || genotypeSheet == null || phenotypeSheet == null)
+            if (generalInfoSheet == null || chrSheet == null || linkageMapSheet == null || genotypeSheet == null || phenotypeSheet == null)
             {
                 SetErrorCode(102);
                 return;
@@ -303,7 +303,7 @@ namespace PELVAZO
                 sw.WriteLine();
                 sw.WriteLine(PLQ.Input_headLinkageMap);
                 sw.WriteLine(PLQ.Input_headLinkageMap1);
-                WriteSheet(ref sw, frequenceSheet);
+                WriteSheet(ref sw, chrSheet);
                 sw.WriteLine(PLQ.Input_headLinkageMap2);
                 WriteSheet(ref sw, linkageMapSheet);
                 sw.WriteLine();
