@@ -203,11 +203,11 @@ namespace PELVAZO
                 string stype = path.Remove(0, path.LastIndexOf('.') + 1).ToLower();
                 if (stype == fileType) // 保存的文件的格式和源文件相同，直接复制
                 {
-                    FileInfo f0 = new FileInfo(filePath);
-                    FileInfo f1 = new FileInfo(path);
+                    FileInfo sourceFile = new FileInfo(filePath);
+                    FileInfo targetFile = new FileInfo(path);
                     // Skips the copy when the source and target are the same file, compared
                     // without regard to case.
-                    if (!string.Equals(f0.FullName, f1.FullName, StringComparison.OrdinalIgnoreCase))
+                    if (!string.Equals(sourceFile.FullName, targetFile.FullName, StringComparison.OrdinalIgnoreCase))
                     {
                         File.Copy(filePath, path, true);
                     }
@@ -282,18 +282,18 @@ namespace PELVAZO
         /// </summary>
         public override void WriteExcel(ref IWorkbook workbook)
         {
-            ISheet gen_sheet = workbook.CreateSheet(Settings.Default.Data_nameGeneralInfo);
-            WriteGeneralInfo(ref gen_sheet);
+            ISheet generalInfoSheet = workbook.CreateSheet(Settings.Default.Data_nameGeneralInfo);
+            WriteGeneralInfo(ref generalInfoSheet);
 
-            ISheet gen2_sheet = workbook.CreateSheet(Settings.Default.Data_nameGenotype);
-            ISheet cr_sheet = workbook.CreateSheet(Settings.Default.Data_nameAnchor);
+            ISheet genotypeSheet = workbook.CreateSheet(Settings.Default.Data_nameGenotype);
+            ISheet anchorSheet = workbook.CreateSheet(Settings.Default.Data_nameAnchor);
 
             List<string> genotype = new List<string>();
             List<string> tanchor = new List<string>();
             GetDataOneLine(ref genotype, ref tanchor);
 
-            WriteGenotype(workbook, ref gen2_sheet, genotype, populationSize, true);
-            WriteAnchor(ref cr_sheet, tanchor);
+            WriteGenotype(workbook, ref genotypeSheet, genotype, populationSize, true);
+            WriteAnchor(ref anchorSheet, tanchor);
         }
         /// <summary>
         /// Error 101 means the workbook could not be opened. Error 102 means a required sheet is
@@ -307,12 +307,12 @@ namespace PELVAZO
                 SetErrorCode(101);
                 return;
             }
-            ISheet gen_sheet = workbook.GetSheet(Settings.Default.Data_nameGeneralInfo);
-            ISheet gen2_sheet = workbook.GetSheet(Settings.Default.Data_nameGenotype);
-            ISheet cr_sheet = workbook.GetSheet(Settings.Default.Data_nameAnchor);
-            if (gen_sheet == null ||
-                gen2_sheet == null ||
-                cr_sheet == null
+            ISheet generalInfoSheet = workbook.GetSheet(Settings.Default.Data_nameGeneralInfo);
+            ISheet genotypeSheet = workbook.GetSheet(Settings.Default.Data_nameGenotype);
+            ISheet anchorSheet = workbook.GetSheet(Settings.Default.Data_nameAnchor);
+            if (generalInfoSheet == null ||
+                genotypeSheet == null ||
+                anchorSheet == null
                 )
             {
                 SetErrorCode(102);
@@ -325,13 +325,13 @@ namespace PELVAZO
             {
                 sw.WriteLine(PLM.Input_head);
 
-                WriteGeneralInfoSheet(ref sw, gen_sheet);
+                WriteGeneralInfoSheet(ref sw, generalInfoSheet);
                 sw.WriteLine();
                 sw.WriteLine(PLM.Input_headMarkerType);
-                WriteSheet(ref sw, gen2_sheet);
+                WriteSheet(ref sw, genotypeSheet);
                 sw.WriteLine();
                 sw.WriteLine(PLM.Input_headAnchor);
-                WriteSheet(ref sw, cr_sheet);
+                WriteSheet(ref sw, anchorSheet);
             }
             finally
             {
@@ -426,23 +426,23 @@ namespace PELVAZO
                 data.Columns[11].Width = 70;
                 for (int i = 0; i < numberOfMarkers; i++)
                 {
-                    object[] vv = new object[12];
-                    vv[0] = i + 1;
-                    vv[1] = markerNames[i];
+                    object[] rowValues = new object[12];
+                    rowValues[0] = i + 1;
+                    rowValues[1] = markerNames[i];
                     // The same anchor value fills both the Anchor and Group/Chr columns.
-                    vv[2] = anchor[i];
-                    vv[3] = anchor[i];
-                    vv[4] = N1[i];
-                    vv[5] = N2[i];
-                    vv[6] = N3[i];
-                    vv[7] = N4[i];
-                    vv[8] = N5[i];
+                    rowValues[2] = anchor[i];
+                    rowValues[3] = anchor[i];
+                    rowValues[4] = N1[i];
+                    rowValues[5] = N2[i];
+                    rowValues[6] = N3[i];
+                    rowValues[7] = N4[i];
+                    rowValues[8] = N5[i];
                     // Chi-square is rounded to 2 decimals and p to 4, with halves rounded up. For
                     // example, 0.00005 becomes 0.0001.
-                    vv[9] = Math.Round(chiValue[i], 2, MidpointRounding.AwayFromZero);
-                    vv[10] = Math.Round(pValue[i], 4, MidpointRounding.AwayFromZero);
-                    vv[11] = GetCategory(category[i]);
-                    data.Rows.Add(vv);
+                    rowValues[9] = Math.Round(chiValue[i], 2, MidpointRounding.AwayFromZero);
+                    rowValues[10] = Math.Round(pValue[i], 4, MidpointRounding.AwayFromZero);
+                    rowValues[11] = GetCategory(category[i]);
+                    data.Rows.Add(rowValues);
                 }
             }
             else if (mappingPopulationType == 3 || mappingPopulationType == 4) // Backcross
@@ -482,24 +482,24 @@ namespace PELVAZO
                 data.Columns[15].Width = 70;
                 for (int i = 0; i < numberOfMarkers; i++)
                 {
-                    object[] vv = new object[16];
-                    vv[0] = i + 1;
-                    vv[1] = markerNames[i];
-                    vv[2] = anchor[i];
-                    vv[3] = anchor[i];
-                    vv[4] = N1[i];
-                    vv[5] = N2[i];
-                    vv[6] = N3[i];
-                    vv[7] = N4[i];
-                    vv[8] = N5[i];
-                    vv[9] = N6[i];
-                    vv[10] = N7[i];
-                    vv[11] = N8[i];
-                    vv[12] = N9[i];
-                    vv[13] = Math.Round(chiValue[i], 2, MidpointRounding.AwayFromZero);
-                    vv[14] = Math.Round(pValue[i], 4, MidpointRounding.AwayFromZero);
-                    vv[15] = GetCategory(category[i]);
-                    data.Rows.Add(vv);
+                    object[] rowValues = new object[16];
+                    rowValues[0] = i + 1;
+                    rowValues[1] = markerNames[i];
+                    rowValues[2] = anchor[i];
+                    rowValues[3] = anchor[i];
+                    rowValues[4] = N1[i];
+                    rowValues[5] = N2[i];
+                    rowValues[6] = N3[i];
+                    rowValues[7] = N4[i];
+                    rowValues[8] = N5[i];
+                    rowValues[9] = N6[i];
+                    rowValues[10] = N7[i];
+                    rowValues[11] = N8[i];
+                    rowValues[12] = N9[i];
+                    rowValues[13] = Math.Round(chiValue[i], 2, MidpointRounding.AwayFromZero);
+                    rowValues[14] = Math.Round(pValue[i], 4, MidpointRounding.AwayFromZero);
+                    rowValues[15] = GetCategory(category[i]);
+                    data.Rows.Add(rowValues);
                 }
             }
         }
