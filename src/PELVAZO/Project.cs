@@ -389,29 +389,29 @@ namespace PELVAZO
             }
             else if (Directory.Exists(path))
             {
-                string path1 = path.Remove(0, project_path.Length + 1);
-                add_path_folder(path1);
+                string relative_path = path.Remove(0, project_path.Length + 1);
+                add_path_folder(relative_path);
             }
             else
             {
                 Directory.CreateDirectory(path);
-                string path1 = path.Remove(0, project_path.Length + 1);
-                add_path_folder(path1);
+                string relative_path = path.Remove(0, project_path.Length + 1);
+                add_path_folder(relative_path);
             }
         }
         //add_new_file
         private void add_new_file(string path)
         {
-            string path1 = path.Remove(0, project_path.Length + 1);
-            add_path_file(path1);
+            string relative_path = path.Remove(0, project_path.Length + 1);
+            add_path_file(relative_path);
         }
 
         //add_file
         private void add_file(string oldpath, string newpath)
         {
             // Path.Combine joins with '/' under Mono; the list keeps backslashes.
-            string path1 = newpath.Remove(0, project_path.Length + 1).Replace('/', '\\');
-            string path2 = path1.Remove(path1.LastIndexOf("\\")) + "\\";
+            string relative_path = newpath.Remove(0, project_path.Length + 1).Replace('/', '\\');
+            string relative_folder = relative_path.Remove(relative_path.LastIndexOf("\\")) + "\\";
             // When source and target are the same file, ignoring case, nothing is copied. Instead,
             // unlisted folders and files found on disk whose path contains the target folder (with
             // a trailing backslash) are put back into the list.
@@ -420,7 +420,7 @@ namespace PELVAZO
                 search_remove_path();
                 for (int i = 0; i < project_folder_paths_remove.Count; i++)
                 {
-                    if (project_folder_paths_remove[i].ToString().IndexOf(path2) >= 0)
+                    if (project_folder_paths_remove[i].ToString().IndexOf(relative_folder) >= 0)
                     {
                         this.add_path_folder(project_folder_paths_remove[i].ToString());
 
@@ -428,7 +428,7 @@ namespace PELVAZO
                 }
                 for (int i = 0; i < project_file_paths_remove.Count; i++)
                 {
-                    if (project_file_paths_remove[i].ToString().IndexOf(path2) >= 0)
+                    if (project_file_paths_remove[i].ToString().IndexOf(relative_folder) >= 0)
                     {
                         this.add_path_file(project_file_paths_remove[i].ToString());
 
@@ -449,7 +449,7 @@ namespace PELVAZO
                 catch
                 { return; }
             }
-            this.add_path_file(path1);
+            this.add_path_file(relative_path);
         }
 
         //del_folder
@@ -468,8 +468,8 @@ namespace PELVAZO
                     return;
                 }
 
-                string path1 = path.Remove(0, project_path.Length + 1);
-                del_path_folder(path1);
+                string relative_path = path.Remove(0, project_path.Length + 1);
+                del_path_folder(relative_path);
             }
         }
 
@@ -487,8 +487,8 @@ namespace PELVAZO
                     // The entry is removed even when the delete fails.
                     MessageBox.Show(excep.Message);
                 }
-                string path1 = path.Remove(0, project_path.Length + 1);
-                del_path_file(path1);
+                string relative_path = path.Remove(0, project_path.Length + 1);
+                del_path_file(relative_path);
             }
         }
         //rename_file
@@ -508,8 +508,8 @@ namespace PELVAZO
                 }
                 File.Move(path, newpath);
 
-                string path1 = path.Remove(0, project_path.Length + 1);
-                rename_path_file(path1, newname);
+                string relative_path = path.Remove(0, project_path.Length + 1);
+                rename_path_file(relative_path, newname);
             }
         }
         //add_path_folder
@@ -527,7 +527,7 @@ namespace PELVAZO
             }
             else
             {
-                string path1 = path.Remove(path.LastIndexOf("\\"));
+                string parent_path = path.Remove(path.LastIndexOf("\\"));
                 int z = 0;
 
                 // Inserts after the last existing entry containing the parent path, so a child
@@ -535,7 +535,7 @@ namespace PELVAZO
                 // one range. If nothing matches, z stays 0 and the entry goes in at index 1.
                 for (int i = 0; i < project_folder_paths_Count; i++)
                 {
-                    if (project_folder_paths[i].ToString().IndexOf(path1) > -1)
+                    if (project_folder_paths[i].ToString().IndexOf(parent_path) > -1)
                     {
                         z = i;
                     }
@@ -566,12 +566,12 @@ namespace PELVAZO
             }
             else if (path.Split('\\').Length == 2)
             {
-                string path1 = path.Remove(path.LastIndexOf("\\"));
+                string parent_path = path.Remove(path.LastIndexOf("\\"));
                 int z = 0;
 
                 for (int i = 0; i < project_file_paths_Count; i++)
                 {
-                    if (project_file_paths[i].ToString().IndexOf(path1) > -1)
+                    if (project_file_paths[i].ToString().IndexOf(parent_path) > -1)
                     {
                         z = i;
                     }
@@ -585,13 +585,13 @@ namespace PELVAZO
             }
             else if (path.Split('\\').Length >= 3)
             {
-                string path1 = path.Remove(path.LastIndexOf("\\"));
-                string path2 = path1.Remove(path1.LastIndexOf("\\"));
+                string parent_path = path.Remove(path.LastIndexOf("\\"));
+                string grandparent_path = parent_path.Remove(parent_path.LastIndexOf("\\"));
                 int z = 0;
 
                 for (int i = 0; i < project_file_paths_Count; i++)
                 {
-                    if (project_file_paths[i].ToString().IndexOf(path2) > -1)
+                    if (project_file_paths[i].ToString().IndexOf(grandparent_path) > -1)
                     {
                         z = i;
                     }
@@ -623,10 +623,10 @@ namespace PELVAZO
                 // leaves the list.
                 for (int i = 0; i < project_file_paths.Count; i++)
                 {
-                    string path1 = project_file_paths[i].ToString();
-                    if (path1.StartsWith(path + "\\"))
+                    string file_path = project_file_paths[i].ToString();
+                    if (file_path.StartsWith(path + "\\"))
                     {
-                        ProjectColseFileEventArgs project_close_file = new ProjectColseFileEventArgs(Path.GetFileName(path1), path1.Remove(0, path1.LastIndexOf(".") + 1));
+                        ProjectColseFileEventArgs project_close_file = new ProjectColseFileEventArgs(Path.GetFileName(file_path), file_path.Remove(0, file_path.LastIndexOf(".") + 1));
                         even_project_close_file_EventArgs(this, project_close_file);
                         project_file_paths.RemoveAt(i--);
                     }
@@ -651,9 +651,9 @@ namespace PELVAZO
                         z = i;
                     }
                 }
-                string path1 = project_file_paths[z].ToString();
+                string file_path = project_file_paths[z].ToString();
                 // The close event goes out before the entry is removed.
-                ProjectColseFileEventArgs project_close_file = new ProjectColseFileEventArgs(Path.GetFileName(path1), path1.Remove(0, path1.LastIndexOf(".") + 1));
+                ProjectColseFileEventArgs project_close_file = new ProjectColseFileEventArgs(Path.GetFileName(file_path), file_path.Remove(0, file_path.LastIndexOf(".") + 1));
                 even_project_close_file_EventArgs(this, project_close_file);
 
                 project_file_paths.RemoveAt(z);
