@@ -45,13 +45,13 @@ namespace PELVAZO
         {
             GetPath(path);
 
-            int forlength = GetL(filePath);
+            int filePathLen = GetL(filePath);
 
             errorNum = 0;
             // The marker count has to come back from the native routine before anything else,
             // because it sizes every array allocated below. An error code of 100 or more stops
             // loading; the log is read first so its messages are kept either way.
-            SNPFINDNUMMARKERS(TypeSoftware.SoftwareGAPL, forlength, filePath,
+            SNPFINDNUMMARKERS(TypeSoftware.SoftwareGAPL, filePathLen, filePath,
                               ref numberOfMarkers, ref errorNum);
             ReadLOGFile();
             if (errorNum >= 100) return;
@@ -67,7 +67,7 @@ namespace PELVAZO
 
             // The native check fills the name codes, anchor flags and missing rates for each
             // marker, in marker order.
-            CHECKERRORSNP(TypeSoftware.SoftwareGAPL, forlength, filePath, numberOfMarkers,
+            CHECKERRORSNP(TypeSoftware.SoftwareGAPL, filePathLen, filePath, numberOfMarkers,
                           markerNameCodes, anchorInfo, missingRate, ref errorNum);
             ReadLOGFile();
             if (errorNum >= 100) return;
