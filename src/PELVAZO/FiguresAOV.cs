@@ -363,12 +363,12 @@ namespace PELVAZO
         /// Combines the ranges of all selected curves. Unlike GetPointFRQ, the block is compared
         /// with case and surrounding spaces ignored.
         /// </summary>
-        public AOVSize GetSizeFRQ(AOVSetting data)
+        public AOVSize GetSizeFRQ(AOVSetting setting)
         {
             AOVSize s = new AOVSize();
-            for (int j = 0; j < data.selectionsFRQ.Count; j++)
+            for (int j = 0; j < setting.selectionsFRQ.Count; j++)
             {
-                string[] texts = data.selectionsFRQ[j].Split(new char[] { ' ' });
+                string[] texts = setting.selectionsFRQ[j].Split(new char[] { ' ' });
                 for (int i = 0; i < this.frq.Count; i++)
                 {
                     if (this.frq[i].trait == texts[0] && this.frq[i].environment == texts[1] && this.frq[i].block.Trim().ToLower() == texts[2].Trim().ToLower())
@@ -385,14 +385,14 @@ namespace PELVAZO
             }
             return s;
         }
-        public AOVSize GetSizeQQP(AOVSetting data)
+        public AOVSize GetSizeQQP(AOVSetting setting)
         {
             AOVSize s = new AOVSize();
             for (int i = 0; i < this.qqp.Count; i++)
             {
                 // The key is trait + " " + environment, which has no trailing block field, so it
                 // must match the selection text exactly as stored.
-                if (data.selectionsQQP.Contains(this.qqp[i].trait + " " + this.qqp[i].environment))
+                if (setting.selectionsQQP.Contains(this.qqp[i].trait + " " + this.qqp[i].environment))
                 {
                     for (int j = 0; j < this.qqp[i].data.Count; j++)
                     {
@@ -405,7 +405,7 @@ namespace PELVAZO
             }
             return s;
         }
-        public AOVSize GetSizePCA(AOVSetting data, string dataUsed)
+        public AOVSize GetSizePCA(AOVSetting setting, string dataUsed)
         {
             AOVSize s = new AOVSize();
             for (int i = 0; i < this.pca.Count; i++)
