@@ -204,8 +204,7 @@ namespace PELVAZO
                                 item.chromosomeID[rowIndex] = Convert.ToInt32(eachData[2]);
                                 item.position[rowIndex] = Convert.ToDouble(eachData[3]);
 
-                                int num = eachData.Length;
-                                for (int i = 0; i < num - 4; i++)
+                                for (int i = 0; i < eachData.Length - 4; i++)
                                 {
                                     double d = Convert.ToDouble(eachData[i + 4]);
 
@@ -282,10 +281,9 @@ namespace PELVAZO
                         catch
                         {
                         }
-                        int num = EPIRRow.Length;
                         // Columns 0 and 1 are chromosome and position, so the values start at
                         // column 2. Values past the grid's lineData columns are left out.
-                        for (int i = 0; i < num - 2 && i < lineData; i++)
+                        for (int i = 0; i < EPIRRow.Length - 2 && i < lineData; i++)
                         {
                             double d = 0.0d;
                             try
