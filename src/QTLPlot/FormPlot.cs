@@ -55,10 +55,10 @@ namespace QTLPlot
         public Color cFont; //[TextColorType]
         public Font font; //[font]
 
-        public FormPlot(string formName1, FormType formType1)
+        public FormPlot(string name, FormType type)
         {
-            formName = formName1;
-            formType = formType1;
+            formName = name;
+            formType = type;
             SetDefaultData();
         }
 
