@@ -207,27 +207,27 @@ namespace QTLPlot
         {
             if (fillType == FillType.Solid)
             {
-                RectangleBrushes.Solid solid = new RectangleBrushes.Solid(SetColor(cF, fillAlpha));
+                RectangleBrushes.Solid solid = new RectangleBrushes.Solid(GetColor(cF, fillAlpha));
                 return solid.Get(rectangle);
             }
             else if (fillType == FillType.Horizontal)
             {
-                RectangleBrushes.Horizontal horizontal = new RectangleBrushes.Horizontal(SetColor(cF1, fillAlpha), SetColor(cF2, fillAlpha));
+                RectangleBrushes.Horizontal horizontal = new RectangleBrushes.Horizontal(GetColor(cF1, fillAlpha), GetColor(cF2, fillAlpha));
                 return horizontal.Get(rectangle);
             }
             else if (fillType == FillType.Vertical)
             {
-                RectangleBrushes.Vertical vertical = new RectangleBrushes.Vertical(SetColor(cF1, fillAlpha), SetColor(cF2, fillAlpha));
+                RectangleBrushes.Vertical vertical = new RectangleBrushes.Vertical(GetColor(cF1, fillAlpha), GetColor(cF2, fillAlpha));
                 return vertical.Get(rectangle);
             }
             else if (fillType == FillType.HorizontalCenterFade)
             {
-                RectangleBrushes.HorizontalCenterFade horizontalCenterFade = new RectangleBrushes.HorizontalCenterFade(SetColor(cF1, fillAlpha), SetColor(cF2, fillAlpha));
+                RectangleBrushes.HorizontalCenterFade horizontalCenterFade = new RectangleBrushes.HorizontalCenterFade(GetColor(cF1, fillAlpha), GetColor(cF2, fillAlpha));
                 return horizontalCenterFade.Get(rectangle);
             }
             else if(fillType == FillType.VerticalCenterFade)
             {
-                RectangleBrushes.VerticalCenterFade verticalCenterFade = new RectangleBrushes.VerticalCenterFade(SetColor(cF1, fillAlpha), SetColor(cF2, fillAlpha));
+                RectangleBrushes.VerticalCenterFade verticalCenterFade = new RectangleBrushes.VerticalCenterFade(GetColor(cF1, fillAlpha), GetColor(cF2, fillAlpha));
                 return verticalCenterFade.Get(rectangle);
             }
             return null;
@@ -244,11 +244,11 @@ namespace QTLPlot
             Pen pen = null;
             if (lineType == LineType.Solid)
             {
-                pen = new Pen(SetColor(cL, lineAlpha), lineWidth);
+                pen = new Pen(GetColor(cL, lineAlpha), lineWidth);
             }
             else
             {
-                pen = new Pen(SetColor(cL1, lineAlpha), lineWidth);
+                pen = new Pen(GetColor(cL1, lineAlpha), lineWidth);
             }
             return SetPen(pen, lineDashStyle);
         }
@@ -262,19 +262,19 @@ namespace QTLPlot
             Pen pen = GetBorderPen();
             if (lineType == LineType.Solid)
             {
-                RectangleBrushes.Solid solid = new RectangleBrushes.Solid(SetColor(cL, lineAlpha));
+                RectangleBrushes.Solid solid = new RectangleBrushes.Solid(GetColor(cL, lineAlpha));
                 pen.Dispose();
                 pen = new Pen(solid.Get(rectangle), lineWidth);
             }
             else if (lineType == LineType.Horizontal)
             {
-                RectangleBrushes.Horizontal horizontal = new RectangleBrushes.Horizontal(SetColor(cL1, lineAlpha), SetColor(cL2, lineAlpha));
+                RectangleBrushes.Horizontal horizontal = new RectangleBrushes.Horizontal(GetColor(cL1, lineAlpha), GetColor(cL2, lineAlpha));
                 pen.Dispose();
                 pen = new Pen(horizontal.Get(rectangle), lineWidth);
             }
             else if (lineType == LineType.Vertical)
             {
-                RectangleBrushes.Vertical vertical = new RectangleBrushes.Vertical(SetColor(cL1, lineAlpha), SetColor(cL2, lineAlpha));
+                RectangleBrushes.Vertical vertical = new RectangleBrushes.Vertical(GetColor(cL1, lineAlpha), GetColor(cL2, lineAlpha));
                 pen.Dispose();
                 pen = new Pen(vertical.Get(rectangle), lineWidth);
             }
@@ -287,18 +287,18 @@ namespace QTLPlot
         /// </summary>
         public Brush GetFontBrush(Rectangle rectangle)
         {
-            RectangleBrushes.Solid solid = new RectangleBrushes.Solid(SetColor(cFont, fontAlpha));
+            RectangleBrushes.Solid solid = new RectangleBrushes.Solid(GetColor(cFont, fontAlpha));
             return solid.Get(rectangle);
         }
 
         public Color GetFontColor()
         {
-            return SetColor(cFont, fontAlpha);
+            return GetColor(cFont, fontAlpha);
         }
 
         public Color GetLineColor()
         {
-            return SetColor(cL, lineAlpha);
+            return GetColor(cL, lineAlpha);
         }
 
         public Color GetFillColor()
@@ -307,11 +307,11 @@ namespace QTLPlot
             // them.
             if (fillType == FillType.Solid)
             {
-                return SetColor(cF, fillAlpha);
+                return GetColor(cF, fillAlpha);
             }
             else
             {
-                return SetColor(cF1, fillAlpha);
+                return GetColor(cF1, fillAlpha);
             }
         }
 
@@ -331,7 +331,7 @@ namespace QTLPlot
         /// In gray mode every element takes cGray and drops its own RGB. The given alpha is always
         /// applied, so an alpha of 0 yields an invisible colour.
         /// </summary>
-        private Color SetColor(Color c, int alpha)
+        private Color GetColor(Color c, int alpha)
         {
             if (isGray)
             {
