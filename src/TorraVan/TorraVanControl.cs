@@ -296,8 +296,8 @@ namespace TorraVan
                         }
                     }
 
-                    List<float> galeshalStart = new List<float>();
-                    galeshalStart.Add(0);
+                    List<float> arcAngles = new List<float>();
+                    arcAngles.Add(0);
                     double total = 0;
                     for (int i = 0; i < lengths.Count; i++)
                     {
@@ -308,13 +308,13 @@ namespace TorraVan
                     for (int i = 0; i < lengths.Count; i++)
                     {
                         float temp = (float)((lengths[i] + sum) * 360 / total);
-                        galeshalStart.Add(temp);
+                        arcAngles.Add(temp);
                         sum = lengths[i] + sum;
                     }
 
                     for (int i = 0; i < lengths.Count; i++)
                     {
-                        ArcObj arcObj = new ArcObj(galeshalStart[i], galeshalStart[i + 1],
+                        ArcObj arcObj = new ArcObj(arcAngles[i], arcAngles[i + 1],
                             colors[i], lengths[i].ToString(), m_FiguresRing.linkage[i].ChrName);
                         m_drawList.Add(arcObj);
                     }
