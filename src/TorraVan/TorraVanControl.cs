@@ -307,8 +307,7 @@ namespace TorraVan
                     double sum = 0;
                     for (int i = 0; i < lengths.Count; i++)
                     {
-                        float temp = (float)((lengths[i] + sum) * 360 / total);
-                        arcAngles.Add(temp);
+                        arcAngles.Add((float)((lengths[i] + sum) * 360 / total));
                         sum = lengths[i] + sum;
                     }
 
