@@ -250,27 +250,27 @@ namespace TorraVan
                     BackgroundObj backgroundObj = new BackgroundObj();
                     m_drawList.Add(backgroundObj);
 
-                    int num = m_FiguresRing.linkage.Count;
+                    int linkageNum = m_FiguresRing.linkage.Count;
                     int type = 1;
 
-                    if (num > 0)
+                    if (linkageNum > 0)
                     {
                         type = m_FiguresRing.linkage[0].SpaceType;
                     }
 
-                    List<Color> colors = GetlinkageColor(num);
+                    List<Color> colors = GetlinkageColor(linkageNum);
 
                     List<string> chrName = new List<string>();
                     chrName.Clear();
 
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < linkageNum; i++)
                     {
                         chrName.Add(m_FiguresRing.linkage[i].ChrName);
                     }
 
                     List<double> lengths = new List<double>();
 
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < linkageNum; i++)
                     {
                         int markNum = m_FiguresRing.linkage[i].MarkerId.Count;
 
