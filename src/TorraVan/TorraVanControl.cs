@@ -435,7 +435,6 @@ namespace TorraVan
             {
                 for (int i = 0; i < linkageNum; i++)
                 {
-                    int num = 360 / linkageNum;
                     double h = 355 - 355 / linkageNum * i;
                     double s = 90;
                     double l = 90;
@@ -449,7 +448,6 @@ namespace TorraVan
             {
                 for (int i = 0; i < linkageNum; i++)
                 {
-                    int num = 250 / linkageNum;
                     int R = 250 - 250 / linkageNum * i;
                     int G = 250 / linkageNum * i;
                     int B = 250 / linkageNum * i;
@@ -469,7 +467,6 @@ namespace TorraVan
             {
                 for (int i = 0; i < traitNum; i++)
                 {
-                    int num = 360 / traitNum;
                     double h = 355 - 355 / traitNum * i;
                     double s = 90;
                     double l = 90;
@@ -483,7 +480,6 @@ namespace TorraVan
             {
                 for (int i = 0; i < traitNum; i++)
                 {
-                    int num = 250 / traitNum;
                     int R = 250 - 250 / traitNum * i;
                     int G = 250 / traitNum * i;
                     int B = 250 / traitNum * i;
@@ -514,9 +510,6 @@ namespace TorraVan
                         draw.SetCanvsBound(r);
                     }
                 }
-
-                Rectangle dirty = r;
-                dirty.Inflate(DrawBase.Default.HalfGrab + 1, DrawBase.Default.HalfGrab + 1);
 
                 this.Invalidate();
 
