@@ -575,10 +575,10 @@ namespace TorraVan
         /// </summary>
         public void copy()
         {
-            Thread m_thread = new Thread(new ThreadStart(ClipboardCopyThread));
-            m_thread.SetApartmentState(ApartmentState.STA);
-            m_thread.Start();
-            m_thread.Join();
+            Thread thread = new Thread(new ThreadStart(ClipboardCopyThread));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
             MessageBox.Show("Image copied to clipboard");
         }
 
@@ -646,11 +646,11 @@ namespace TorraVan
                     frmg.SmoothingMode = SmoothingMode.HighQuality;
                     frmg.PixelOffsetMode = PixelOffsetMode.HighSpeed;
 
-                    Pen redPen = new Pen(this.BackColor);
+                    Pen backPen = new Pen(this.BackColor);
                 
                     frmg.Clear(this.BackColor);
 
-                    frmg.DrawRectangle(redPen, rec);
+                    frmg.DrawRectangle(backPen, rec);
 
                     m_drawList.Draw(frmg);
                 }
