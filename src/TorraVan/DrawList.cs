@@ -41,7 +41,7 @@ namespace TorraVan
             if (near == -1)
                 return null;
             else
-                return this[near] as DrawBase;
+                return this[near];
         }
 
         /// <summary>

@@ -1106,7 +1106,7 @@ namespace TorraVan
                 if ((this.FindForm()) != null)
                 {
                     m_ChangStyle = new FormChangStyle(this);
-                    m_ChangStyle.Show((this.FindForm() as System.Windows.Forms.IWin32Window));
+                    m_ChangStyle.Show(this.FindForm());
                 }
             }
         }
