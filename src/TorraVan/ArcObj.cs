@@ -139,8 +139,8 @@ namespace TorraVan
             float x2, y2, w2, h2;
             // The inner ellipse is m_RingSize percent of the outer one and centered in it. Width
             // 200 at 60 gives 120, offset by 40.
-            w2 = (float)w1 * m_RingSize / 100;
-            h2 = (float)h1 * m_RingSize / 100;
+            w2 = w1 * m_RingSize / 100;
+            h2 = h1 * m_RingSize / 100;
             x2 = m_Start.X + (w1 - w2) / 2;
             y2 = m_Start.Y + (h1 - h2) / 2;
 
@@ -281,8 +281,8 @@ namespace TorraVan
                 float h1 = Math.Abs(m_Start.Y - m_End.Y);
 
                 float x2, y2, w2, h2;
-                w2 = (float)w1 * m_RingSize / 100;
-                h2 = (float)h1 * m_RingSize / 100;
+                w2 = w1 * m_RingSize / 100;
+                h2 = h1 * m_RingSize / 100;
                 x2 = m_Start.X + (w1 - w2) / 2;
                 y2 = m_Start.Y + (h1 - h2) / 2;
 
