@@ -124,8 +124,7 @@ namespace TorraVan
             int right = m_Start.X < m_End.X ? m_End.X : m_Start.X;
             int bottom = m_Start.Y < m_End.Y ? m_End.Y : m_Start.Y;
 
-            Rectangle rectR = Rectangle.FromLTRB(left, top, right, bottom);
-            return rectR;
+            return Rectangle.FromLTRB(left, top, right, bottom);
         }
 
         public override void Draw(Graphics g)

@@ -153,8 +153,7 @@ namespace TorraVan
         /// </summary>
         public Font GetFont()
         {
-            Font f = new Font(m_family, m_size, m_FontStyle);
-            return f;
+            return new Font(m_family, m_size, m_FontStyle);
         }
 
         /// <summary>

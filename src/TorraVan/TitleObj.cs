@@ -53,8 +53,7 @@ namespace TorraVan
         /// </summary>
         public override Rectangle GetBound()
         {
-            Rectangle rect = new Rectangle(0, 0, m_Width, m_Heigth);
-            return rect;
+            return new Rectangle(0, 0, m_Width, m_Heigth);
         }
 
         /// <summary>
