@@ -344,13 +344,13 @@ namespace TorraVan
         public override void ResizeControl(int w, int h)
         {
             m_IsSelected = false;
-            float wc = m_EndPointCanvs.X - m_StartPointCanvs.X;
+            float oldWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
             this.Resize(w, h);
             this.InitData();
-            float wc1 = m_EndPointCanvs.X - m_StartPointCanvs.X;
+            float newWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
             // A zero width on either side would give infinity or 0, so the previous scale is kept.
-            if (wc != 0 && wc1 != 0)
-                m_ScaleSize *= wc1 / wc;
+            if (oldWidth != 0 && newWidth != 0)
+                m_ScaleSize *= newWidth / oldWidth;
         }
 
         /// <summary>

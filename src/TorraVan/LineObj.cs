@@ -296,17 +296,17 @@ namespace TorraVan
             // valid.
             m_IsSelected = false;
             //如果画布的线段坐标差值为0，则无处理，否则确定比例
-            float temLen1 = m_EndPointCanvs.X - m_StartPointCanvs.X;
+            float oldWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
             Resize(w, h); 
             // 根据绘制区域的矩形范围重新计算线段的上下两端
             InitData();
-            float temLen2 = m_EndPointCanvs.X - m_StartPointCanvs.X;
+            float newWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
 
             // The text scale follows the change in canvas width, step after step. If either width
             // is zero, the previous scale is kept to avoid dividing by zero.
-            if (temLen1 != 0 && temLen2 != 0)
+            if (oldWidth != 0 && newWidth != 0)
             {
-                m_ScaleSize *= temLen2 / temLen1;
+                m_ScaleSize *= newWidth / oldWidth;
             }   
         }
 

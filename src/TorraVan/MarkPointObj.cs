@@ -147,11 +147,11 @@ namespace TorraVan
         public override void ResizeControl(int w, int h)
         {
             m_IsSelected = false;
-            float wc = m_EndPointCanvs.X - m_StartPointCanvs.X;
+            float oldWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
             Resize(w, h);
-            float wc1 = m_EndPointCanvs.X - m_StartPointCanvs.X;
-            if (wc != 0 && wc1 != 0)
-                m_ScaleSize *= wc1 / wc;
+            float newWidth = m_EndPointCanvs.X - m_StartPointCanvs.X;
+            if (oldWidth != 0 && newWidth != 0)
+                m_ScaleSize *= newWidth / oldWidth;
             InitData();
         }
 
