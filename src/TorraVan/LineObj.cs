@@ -104,10 +104,10 @@ namespace TorraVan
             //根据画布的大小与原点，计算对应的坐标
             double angleS = m_SAngle * Math.PI / 180;
             double angleE = m_EAngle * Math.PI / 180;
-            // Despite its name, this is half the canvas width, that is, the radius. For example, a
-            // 400-pixel-wide canvas with RingSize 50 gives 200 and then 100.
-            double diameter = Math.Abs(m_EndPointCanvs.X - m_StartPointCanvs.X) / 2;
-            double cutradius = diameter * this.m_RingSize / 100;
+            // The radius is half the canvas width. For example, a 400-pixel-wide canvas with
+            // RingSize 50 gives 200 and then 100.
+            double radius = Math.Abs(m_EndPointCanvs.X - m_StartPointCanvs.X) / 2;
+            double cutradius = radius * this.m_RingSize / 100;
             //计算圆心
             double cirCenterX = (m_StartPointCanvs.X + m_EndPointCanvs.X) / 2;
             double cirCenterY = (m_StartPointCanvs.Y + m_EndPointCanvs.Y) / 2;
