@@ -100,10 +100,10 @@ namespace TorraVan
             {
                 if (m_dashOff > 0.0000000001 && m_dashOn > 0.0000000001)
                 {
-                    float[] xx = new float[2];
-                    xx[0] = m_dashOn;
-                    xx[1] = m_dashOff;
-                    pen.DashPattern = xx;
+                    float[] pattern = new float[2];
+                    pattern[0] = m_dashOn;
+                    pattern[1] = m_dashOff;
+                    pen.DashPattern = pattern;
                 }
                 else
                 {
