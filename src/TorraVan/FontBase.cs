@@ -219,8 +219,9 @@ namespace TorraVan
             StringFormat format = new StringFormat(m_stringFormatFlags);
             format.LineAlignment = m_stringAlignment;
             format.Alignment = m_stringAlignment;
-            // This overload passes the Gettype value as the style instead of casting m_FontStyle.
-            int type = Gettype();
+            // This overload passes the GetStyleNumber value as the style instead of casting
+            // m_FontStyle.
+            int type = GetStyleNumber();
             FontFamily family = new FontFamily(m_family);
             gPath.AddString(text, family, type, scaleSize * m_size, pt, format);
 
@@ -263,7 +264,7 @@ namespace TorraVan
         /// Maps a single FontStyle flag to the style number AddString takes, its FontStyle value.
         /// Combined flags such as Bold | Italic reach the last branch and keep their value.
         /// </summary>
-        int Gettype()
+        int GetStyleNumber()
         {
             if (this.m_FontStyle == FontStyle.Bold)
                 return 1;
