@@ -177,8 +177,8 @@ namespace Plot3D
             get { return isShowYGrid; }
             set { isShowYGrid = value; }
         }
-        private int screenWidth1;
-        private int screenHeight1;
+        private int screenWidth;
+        private int screenHeight;
 
         public Surface3DRenderer(double obsX, double obsY, double obsZ, int xs0, int ys0, int screenWidth, int screenHeight, double screenDistance, double screenWidthPhys, double screenHeightPhys)
         {
@@ -224,8 +224,8 @@ namespace Plot3D
             C = -screenHeight / screenHeightPhys;
             D = ys0 - C * screenHeightPhys / 2;
             this.screenDistance = screenDistance;
-            screenWidth1 = screenWidth;
-            screenHeight1 = screenHeight;
+            this.screenWidth = screenWidth;
+            this.screenHeight = screenHeight;
         }
         /// <summary>
         /// Returns 3d projection of the 3d space 
@@ -512,7 +512,7 @@ namespace Plot3D
                 // Centres the title by taking each character as screenWidth / 60 pixels wide, in
                 // integer arithmetic. E.g. width 1200 and 10 characters start at 600 - 20 * 10 / 2
                 // = 500.
-                graphics.DrawString(title, new Font("Times New Roman", 20, FontStyle.Bold), solidBrush, Convert.ToSingle(screenWidth1/ 2 - screenWidth1 /60* title.Length / 2), Convert.ToSingle(screenHeight1 /8));
+                graphics.DrawString(title, new Font("Times New Roman", 20, FontStyle.Bold), solidBrush, Convert.ToSingle(screenWidth/ 2 - screenWidth /60* title.Length / 2), Convert.ToSingle(screenHeight /8));
             }
             finally
             {
