@@ -470,7 +470,7 @@ namespace Plot3D
                     // zHigh 10 give scaleLength 20 and ticks 0 to 10, spaced 50 apart in height
                     // and labelled 100, 200 and so on. Convert.ToInt16 throws OverflowException
                     // above 32767.
-                    for (int i = 0, z = (Convert.ToInt16(Math.Floor(length * 2 / zHigh / scaleLength))); i <= z; i++)
+                    for (int i = 0, lastTick = (Convert.ToInt16(Math.Floor(length * 2 / zHigh / scaleLength))); i <= lastTick; i++)
                     {
                         graphics.DrawLine(pen, this.Project(xR, 0, scaleLength * zHigh * i / 4), this.Project(xR + xR / 50, 0, scaleLength * zHigh * i / 4));
 
@@ -489,7 +489,7 @@ namespace Plot3D
                     graphics.DrawString(zAxisTitle.PadLeft(25), new Font("Times New Roman", 10, FontStyle.Bold), solidBrush, this.Project(length + length * 4 / 8, 0, length / 32));
                     // This tick count is half that of the one-sided case, and each tick gets a
                     // mirrored partner below zero.
-                    for (int i = 0, z = (Convert.ToInt16(Math.Floor(length / zHigh / scaleLength))); i <= z; i++)
+                    for (int i = 0, lastTick = (Convert.ToInt16(Math.Floor(length / zHigh / scaleLength))); i <= lastTick; i++)
                     {
                         graphics.DrawLine(pen, this.Project(xR, 0, scaleLength * zHigh * i / 4), this.Project(xR + xR / 50, 0, scaleLength * zHigh * i / 4));
 
